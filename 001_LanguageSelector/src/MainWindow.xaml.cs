@@ -231,7 +231,7 @@ namespace LanguageSelector
                         prodile.Window.Left = 0;
                         prodile.Window.Top = 0;
 
-                        prodile.Window.WindowState = WindowState.Normal;
+                        prodile.Window.WindowState = (byte)WindowState.Normal;
                         prodile.Window.SplitScreen_Position = 0;
                     }
 
