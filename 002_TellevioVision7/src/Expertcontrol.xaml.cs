@@ -313,7 +313,7 @@ namespace Tellevio.Vision7
 
         /// <summary>
         /// Toggles between the plain colour layout and the stabiliser layout of the connected
-        /// device. The device type is read on each click. For a device that is neither e_MKI nor
+        /// device. The device type is read on each click. For a device that is neither MK I nor
         /// e_PK6, the entering branches keep the old SetupModus. ChangeSetupModus then forces
         /// SM_Erweitert for e_Dummy.
         /// </summary>
@@ -334,13 +334,13 @@ namespace Tellevio.Vision7
                         {
                             case OSDMenu.e_Modus.Echtfarbe:
                             case OSDMenu.e_Modus.Graustufen:
-                                if (t == eDeviceType.e_MKI) { this.SetupModus = e_SetupModus.SM_Stab_Echtfarbe_MKI; }
+                                if (t == eDeviceType.minisystems_MK_I) { this.SetupModus = e_SetupModus.SM_Stab_Echtfarbe_MKI; }
                                 else if (t == eDeviceType.e_PK6) { this.SetupModus = e_SetupModus.SM_Stab_Echtfarbe_PK6; }
                                 ChangeFarbwechselImage(true);
 
                                 break;
                             case OSDMenu.e_Modus.Falschfarbe:
-                                if (t == eDeviceType.e_MKI) { this.SetupModus = e_SetupModus.SM_Stab_Falschfarbe_MKI; }
+                                if (t == eDeviceType.minisystems_MK_I) { this.SetupModus = e_SetupModus.SM_Stab_Falschfarbe_MKI; }
                                 else if (t == eDeviceType.e_PK6) { this.SetupModus = e_SetupModus.SM_Stab_Falschfarbe_PK6; }
                                 ChangeFarbwechselImage(false);
 
@@ -348,13 +348,13 @@ namespace Tellevio.Vision7
                         }
                         break;
                     case e_SetupModus.SM_Echtfarbe:
-                        if (t == eDeviceType.e_MKI) { this.SetupModus = e_SetupModus.SM_Stab_Echtfarbe_MKI; }
+                        if (t == eDeviceType.minisystems_MK_I) { this.SetupModus = e_SetupModus.SM_Stab_Echtfarbe_MKI; }
                         else if (t == eDeviceType.e_PK6) { this.SetupModus = e_SetupModus.SM_Stab_Echtfarbe_PK6; }
                         ChangeFarbwechselImage(true);
 
                         break;
                     case e_SetupModus.SM_Falschfarbe:
-                        if (t == eDeviceType.e_MKI) { this.SetupModus = e_SetupModus.SM_Stab_Falschfarbe_MKI; }
+                        if (t == eDeviceType.minisystems_MK_I) { this.SetupModus = e_SetupModus.SM_Stab_Falschfarbe_MKI; }
                         else if (t == eDeviceType.e_PK6) { this.SetupModus = e_SetupModus.SM_Stab_Falschfarbe_PK6; }
                         ChangeFarbwechselImage(false);
                         break;

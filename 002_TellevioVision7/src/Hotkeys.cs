@@ -382,10 +382,10 @@ namespace Tellevio.Vision7
                     // This one-element default is kept only if Primkeys matches none of the cases
                     // below.
                     Modifiers[] ModList = new Modifiers[1];
-                    // IDs 1 and 2 are stored without MOD_NOREPEAT, so Windows keeps sending
-                    // WM_HOTKEY while the combination is held. Every other ID gets MOD_NOREPEAT
-                    // added.
-                    if ((HKI.ID == 1) || (HKI.ID == 2))
+                    // IDs 0 and 1 (zoom in and out) are stored without MOD_NOREPEAT, so Windows
+                    // keeps sending WM_HOTKEY while the combination is held. Every other ID gets
+                    // MOD_NOREPEAT added.
+                    if ((HKI.ID == 0) || (HKI.ID == 1))
                     {
                         switch (HKI.Primkeys)
                         {

@@ -125,19 +125,19 @@ namespace Tellevio.Vision7
                 }
                 switch (MyMenu.PiP_Position)
                 {
-                    case eKT_PIP.OR:
+                    case eKT_PIP.oben_rechts:
                         if ((pPoint.X > ActualWidth - iWidth) && (pPoint.Y < iHeight))
                             Camera_RightClick();
                         break;
-                    case eKT_PIP.OL:
+                    case eKT_PIP.oben_links:
                         if ((pPoint.X < iWidth) && (pPoint.Y < iHeight))
                             Camera_RightClick();
                         break;
-                    case eKT_PIP.UL:
+                    case eKT_PIP.unten_links:
                         if ((pPoint.X < iWidth) && (pPoint.Y > ActualHeight - iHeight))
                             Camera_RightClick();
                         break;
-                    case eKT_PIP.UR:
+                    case eKT_PIP.unten_rechts:
                         if ((pPoint.X > ActualWidth - iWidth) && (pPoint.Y > ActualHeight - iHeight))
                             Camera_RightClick();
                         break;
@@ -2132,7 +2132,7 @@ namespace Tellevio.Vision7
             {
                 switch (MyMenu.KameraTeilung)
                 {
-                    case eKameraTeilung.Aus:
+                    case eKameraTeilung.Vollbild:
                         MyMenu.KameraTeilung = eKameraTeilung.Horizontal;
                         break;
 
@@ -2145,7 +2145,7 @@ namespace Tellevio.Vision7
                         break;
 
                     case eKameraTeilung.PiP:
-                        MyMenu.KameraTeilung = eKameraTeilung.Aus;
+                        MyMenu.KameraTeilung = eKameraTeilung.Vollbild;
                         break;
                 }
                 Value_Change = true;
@@ -2161,7 +2161,7 @@ namespace Tellevio.Vision7
 
             switch (MyMenu.KameraTeilung)
             {
-                case eKameraTeilung.Aus:
+                case eKameraTeilung.Vollbild:
                     CM_KT_None.IsChecked = true;
                     break;
 
@@ -2184,7 +2184,7 @@ namespace Tellevio.Vision7
             MenuItem item = (MenuItem)sender;
 
             if (item.Name == CM_KT_None.Name)
-                MyMenu.KameraTeilung = eKameraTeilung.Aus;
+                MyMenu.KameraTeilung = eKameraTeilung.Vollbild;
             if (item.Name == CM_KT_Horizontal.Name)
                 MyMenu.KameraTeilung = eKameraTeilung.Horizontal;
             if (item.Name == CM_KT_Vertical.Name)

@@ -81,6 +81,18 @@ namespace Tellevio.Vision7
             Powermanagement
         }
 
+        /// <summary>
+        /// What the buttons of the main window act on: Main while the OSD is closed, Screen while
+        /// an entry is open (see getMenuPos). Image70 and Video50 are not reported.
+        /// </summary>
+        public enum e_Menu_Pos
+        {
+            Main,
+            Screen,
+            Image70,
+            Video50
+        }
+
         public enum e_AutoFocusFkt
         {
             Automatisch,
@@ -181,7 +193,7 @@ namespace Tellevio.Vision7
         /// </summary>
         private Byte p_DeviceID = 1;
         private Tellevio.Vision7Grabber.eKameraTeilung p_Kamerateilung = Tellevio.Vision7Grabber.eKameraTeilung.Vollbild;
-        private Tellevio.Vision7Grabber.eKT_PIP p_PiP_Position = Tellevio.Vision7Grabber.eKT_PIP.rechts_oben;
+        private Tellevio.Vision7Grabber.eKT_PIP p_PiP_Position = Tellevio.Vision7Grabber.eKT_PIP.oben_rechts;
         private Byte p_PiP_Size = 0;
         private Double p_Opacity = 0.25;
         private Byte p_Size = 10;
@@ -329,7 +341,7 @@ namespace Tellevio.Vision7
             this.OneTwo_Prim_Funktion = true;
 
             this.p_Kamerateilung = Tellevio.Vision7Grabber.eKameraTeilung.Vollbild;
-            this.p_PiP_Position = Tellevio.Vision7Grabber.eKT_PIP.rechts_oben;
+            this.p_PiP_Position = Tellevio.Vision7Grabber.eKT_PIP.oben_rechts;
             this.p_PiP_Size = 0;
 
             // Assigned through the properties, so the offsets are sent to the grabber at once.
@@ -955,9 +967,9 @@ namespace Tellevio.Vision7
         }
         #endregion
 
-        public e_Menupos getMenuPos()
+        public e_Menu_Pos getMenuPos()
         {
-            return Menupos;
+            return Menupos == e_Menupos.None ? e_Menu_Pos.Main : e_Menu_Pos.Screen;
         }
 
         /// <summary>
