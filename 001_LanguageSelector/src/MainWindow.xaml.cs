@@ -179,9 +179,10 @@ namespace LanguageSelector
             // Personal is the user's Documents folder.
             MyOptionsPath = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "\\Tellevio\\Vision7\\einstellungen.xml";
             // On first run the template next to the executable is copied in. File.Copy does not
-            // create the Tellevio\Vision7 folder, so it must already exist.
+            // create the Tellevio\Vision7 folder, so it is created first.
             if (!File.Exists(MyOptionsPath))
             {           //kopiere default
+                Directory.CreateDirectory(Path.GetDirectoryName(MyOptionsPath));
                 File.Copy(AppDomain.CurrentDomain.BaseDirectory + "default.xml", MyOptionsPath);
             }
 
