@@ -2733,6 +2733,7 @@ namespace Tellevio.Vision7
                         this.ValueType = eValueType.VT_Farbverstaerkung;
                     break;
             }
+            this.ButtonTimer.Stop();
             this.ButtonTimer.Start();
         }
 

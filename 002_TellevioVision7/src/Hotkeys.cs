@@ -134,10 +134,11 @@ namespace Tellevio.Vision7
             {
                 XmlSerializer mySerializer = new XmlSerializer(typeof(Vision6_Hotkeys));
 
-                Stream fs = new FileStream(this.Filename, FileMode.Open);
-
-                MyHotkeys = (Vision6_Hotkeys)mySerializer.Deserialize(fs);
-                fs.Close();
+                using (Stream fs = new FileStream(this.Filename, FileMode.Open))
+                {
+                    MyHotkeys = (Vision6_Hotkeys)mySerializer.Deserialize(fs);
+                    fs.Close();
+                }
 
                 WriteLine("Load Hotkeys done");
             }

@@ -1461,7 +1461,8 @@ namespace Tellevio.Vision7
             }
             finally
             {
-                reader.Close();
+                if (reader != null)
+                    reader.Close();
             }
 
             if (write)
@@ -2557,6 +2558,10 @@ namespace Tellevio.Vision7
                 {
                     LisViewAdd(ex.ToString());
                 }
+                finally
+                {
+                    Marshal.FreeHGlobal(pDeviceNotificationFilter);
+                }
             }
         }
 
@@ -2730,7 +2735,7 @@ namespace Tellevio.Vision7
                         if (SplitScreen_Position != e_Splitscreen_Position.Ss_Off)
                         {
                             e_Splitscreen_Position pos = SplitScreen_Position;
-                            SplitScreen_Position = e_Splitscreen_Position.Ss_Off;
+                            ShowSplitScreen(e_Splitscreen_Position.Ss_Off);
                             ShowSplitScreen(pos);
                         }
                         LisViewAdd("ZoomText Off");
@@ -2747,7 +2752,7 @@ namespace Tellevio.Vision7
                         if (SplitScreen_Position != e_Splitscreen_Position.Ss_Off)
                         {
                             e_Splitscreen_Position pos = SplitScreen_Position;
-                            SplitScreen_Position = e_Splitscreen_Position.Ss_Off;
+                            ShowSplitScreen(e_Splitscreen_Position.Ss_Off);
                             ShowSplitScreen(pos);
                         }
                         break;
@@ -3015,32 +3020,38 @@ namespace Tellevio.Vision7
                 if (d3dSurface != IntPtr.Zero && this.Grabber != null)
                 {
                     d3dimg.Lock();
-                    render = Grabber.RenderFrame();
-                    if (render == 1 || render == 2)
+                    try
                     {
-                        d3dimg.AddDirtyRect(new System.Windows.Int32Rect(0, 0, d3dimg.PixelWidth, d3dimg.PixelHeight));
-                        if (render == 2)//Bild in Tellevio Messenger einfügen
+                        render = Grabber.RenderFrame();
+                        if (render == 1 || render == 2)
                         {
-
-                            if (OfficeHD_SaveImageForOCR)
+                            d3dimg.AddDirtyRect(new System.Windows.Int32Rect(0, 0, d3dimg.PixelWidth, d3dimg.PixelHeight));
+                            if (render == 2)//Bild in Tellevio Messenger einfügen
                             {
-                                OfficeHD_SaveImageForOCR = false;
-                                String Filename = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "\\Tellevio\\Vision7\\Export\\picture";
-                                if (OfficeHD_on)
+
+                                if (OfficeHD_SaveImageForOCR)
                                 {
-                                    WriteLine("TellevioMessage out: scan " + Filename + ".jpg");
-                                    TellevioMsg.SendMessage("scan " + Filename + ".jpg");
+                                    OfficeHD_SaveImageForOCR = false;
+                                    String Filename = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "\\Tellevio\\Vision7\\Export\\picture";
+                                    if (OfficeHD_on)
+                                    {
+                                        WriteLine("TellevioMessage out: scan " + Filename + ".jpg");
+                                        TellevioMsg.SendMessage("scan " + Filename + ".jpg");
+                                    }
                                 }
+                                else
+                                    if (OfficeHD_SaveImage)
+                                    {
+                                        OfficeHD_SaveImage = false;
+                                        TellevioMsg.SendMessage("ImageSaved");
+                                    }
                             }
-                            else
-                                if (OfficeHD_SaveImage)
-                                {
-                                    OfficeHD_SaveImage = false;
-                                    TellevioMsg.SendMessage("ImageSaved");
-                                }
                         }
                     }
-                    d3dimg.Unlock();
+                    finally
+                    {
+                        d3dimg.Unlock();
+                    }
                 }
                 else
                 {

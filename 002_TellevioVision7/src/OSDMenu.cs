@@ -405,9 +405,11 @@ namespace Tellevio.Vision7
             try
             {
                 XmlSerializer SerializerObj = new XmlSerializer(typeof(Tellevio_Vision7));
-                System.IO.Stream FileStream = new FileStream(this.MyOptionsPath, FileMode.Open);
-                this.MyOptions = (Tellevio_Vision7)SerializerObj.Deserialize(FileStream);
-                FileStream.Close();
+                using (System.IO.Stream FileStream = new FileStream(this.MyOptionsPath, FileMode.Open))
+                {
+                    this.MyOptions = (Tellevio_Vision7)SerializerObj.Deserialize(FileStream);
+                    FileStream.Close();
+                }
                 this.CheckMyOptions();
                 WriteLine("Load settings done");
             }
@@ -441,9 +443,11 @@ namespace Tellevio.Vision7
             try
             {
                 XmlSerializer SerializerObj = new XmlSerializer(typeof(Tellevio_Vision7));
-                System.IO.Stream FileStream = new FileStream(this.MyOptionsPath, FileMode.Open);
-                this.MyOptions = (Tellevio_Vision7)SerializerObj.Deserialize(FileStream);
-                FileStream.Close();
+                using (System.IO.Stream FileStream = new FileStream(this.MyOptionsPath, FileMode.Open))
+                {
+                    this.MyOptions = (Tellevio_Vision7)SerializerObj.Deserialize(FileStream);
+                    FileStream.Close();
+                }
                 this.CheckMyOptions();
                 WriteLine("Load settings done");
             }
@@ -620,9 +624,11 @@ namespace Tellevio.Vision7
             try
             {
                 XmlSerializer SerializerObj = new XmlSerializer(typeof(Tellevio_Vision7));
-                System.IO.Stream FileStream = new FileStream(this.MyOptionsPath, FileMode.Open);
-                this.MyOptions = (Tellevio_Vision7)SerializerObj.Deserialize(FileStream);
-                FileStream.Close();
+                using (System.IO.Stream FileStream = new FileStream(this.MyOptionsPath, FileMode.Open))
+                {
+                    this.MyOptions = (Tellevio_Vision7)SerializerObj.Deserialize(FileStream);
+                    FileStream.Close();
+                }
                 this.CheckMyOptions();
                 WriteLine("Load settings done");
             }
@@ -3004,53 +3010,55 @@ namespace Tellevio.Vision7
 
         /// <summary>
         /// Stabiliser levels map to Abweichung and Toleranz values. Aus sends Stabilisator 0 and 0
-        /// for both values. Gering uses 15 and 7 when Cam2_Modus is true colour, otherwise 20 and
-        /// 10. Mittel uses 20 and 13 when Cam2_Modus is true colour, otherwise 20 and 15. Hoch uses
-        /// 25 and 20 in every mode. Every level except Aus sends Stabilisator 1. The level is
-        /// stored before any command is sent.
+        /// for both values. Gering uses 15 and 7 when the camera's mode (Cam2_Modus or Modus) is true
+        /// colour, otherwise 20 and 10. Mittel uses 20 and 13 in true colour, otherwise 20 and 15.
+        /// Hoch uses 25 and 20 in every mode. Every level except Aus sends Stabilisator 1. The level
+        /// is stored before any command is sent. All commands go to the camera's own channel
+        /// (channel 1 on an MK I-only system).
         /// </summary>
         public void SetBilstabilisator(byte CamID, e_Bildstabilisator bst)
         {
             if (CamID == 2 || Grabber.isMKIOnly())
             {
+                byte Kanal = (byte)(Grabber.isMKIOnly() ? 1 : 2);
                 Cam2_Bilstabilisator = bst;
                 switch (Cam2_Bilstabilisator)
                 {
                     case e_Bildstabilisator.Aus:
-                        Grabber.SendVideoCommand(1, Tellevio.Vision7Grabber.eVideoCommand.Stabilisator, 0);
-                        SetAbweichung(0);
-                        SetToleranz(0);
+                        Grabber.SendVideoCommand(Kanal, Tellevio.Vision7Grabber.eVideoCommand.Stabilisator, 0);
+                        SetAbweichung(2, 0);
+                        SetToleranz(2, 0);
                         break;
                     case e_Bildstabilisator.Gering:
-                        Grabber.SendVideoCommand(1, Tellevio.Vision7Grabber.eVideoCommand.Stabilisator, 1);
+                        Grabber.SendVideoCommand(Kanal, Tellevio.Vision7Grabber.eVideoCommand.Stabilisator, 1);
                         if (Cam2_Modus == e_Modus.Echtfarbe)
                         {
-                            SetAbweichung(15);
-                            SetToleranz(7);
+                            SetAbweichung(2, 15);
+                            SetToleranz(2, 7);
                         }
                         else
                         {
-                            SetAbweichung(20);
-                            SetToleranz(10);
+                            SetAbweichung(2, 20);
+                            SetToleranz(2, 10);
                         }
                         break;
                     case e_Bildstabilisator.Mittel:
-                        Grabber.SendVideoCommand(1, Tellevio.Vision7Grabber.eVideoCommand.Stabilisator, 1);
+                        Grabber.SendVideoCommand(Kanal, Tellevio.Vision7Grabber.eVideoCommand.Stabilisator, 1);
                         if (Cam2_Modus == e_Modus.Echtfarbe)
                         {
-                            SetAbweichung(20);
-                            SetToleranz(13);
+                            SetAbweichung(2, 20);
+                            SetToleranz(2, 13);
                         }
                         else
                         {
-                            SetAbweichung(20);
-                            SetToleranz(15);
+                            SetAbweichung(2, 20);
+                            SetToleranz(2, 15);
                         }
                         break;
                     case e_Bildstabilisator.Hoch:
-                        Grabber.SendVideoCommand(1, Tellevio.Vision7Grabber.eVideoCommand.Stabilisator, 1);
-                        SetAbweichung(25);
-                        SetToleranz(20);
+                        Grabber.SendVideoCommand(Kanal, Tellevio.Vision7Grabber.eVideoCommand.Stabilisator, 1);
+                        SetAbweichung(2, 25);
+                        SetToleranz(2, 20);
                         break;
                 }
             }
@@ -3061,39 +3069,39 @@ namespace Tellevio.Vision7
                 {
                     case e_Bildstabilisator.Aus:
                         Grabber.SendVideoCommand(1, Tellevio.Vision7Grabber.eVideoCommand.Stabilisator, 0);
-                        SetAbweichung(0);
-                        SetToleranz(0);
+                        SetAbweichung(1, 0);
+                        SetToleranz(1, 0);
                         break;
                     case e_Bildstabilisator.Gering:
                         Grabber.SendVideoCommand(1, Tellevio.Vision7Grabber.eVideoCommand.Stabilisator, 1);
-                        if (Cam2_Modus == e_Modus.Echtfarbe)
+                        if (Modus == e_Modus.Echtfarbe)
                         {
-                            SetAbweichung(15);
-                            SetToleranz(7);
+                            SetAbweichung(1, 15);
+                            SetToleranz(1, 7);
                         }
                         else
                         {
-                            SetAbweichung(20);
-                            SetToleranz(10);
+                            SetAbweichung(1, 20);
+                            SetToleranz(1, 10);
                         }
                         break;
                     case e_Bildstabilisator.Mittel:
                         Grabber.SendVideoCommand(1, Tellevio.Vision7Grabber.eVideoCommand.Stabilisator, 1);
-                        if (Cam2_Modus == e_Modus.Echtfarbe)
+                        if (Modus == e_Modus.Echtfarbe)
                         {
-                            SetAbweichung(20);
-                            SetToleranz(13);
+                            SetAbweichung(1, 20);
+                            SetToleranz(1, 13);
                         }
                         else
                         {
-                            SetAbweichung(20);
-                            SetToleranz(15);
+                            SetAbweichung(1, 20);
+                            SetToleranz(1, 15);
                         }
                         break;
                     case e_Bildstabilisator.Hoch:
                         Grabber.SendVideoCommand(1, Tellevio.Vision7Grabber.eVideoCommand.Stabilisator, 1);
-                        SetAbweichung(25);
-                        SetToleranz(20);
+                        SetAbweichung(1, 25);
+                        SetToleranz(1, 20);
                         break;
                 }
             }
@@ -4774,7 +4782,7 @@ namespace Tellevio.Vision7
                 this.Cam2_ForeGroundColor = ForeGroundColor;
                 this.Cam2_BackGroundColor = BackGroundColor;
                 Grabber.setColor(this.Cam2_ForeGroundColor, this.Cam2_BackGroundColor);
-                if (Modus == e_Modus.Falschfarbe)
+                if (Cam2_Modus == e_Modus.Falschfarbe)
                 {
                     Read_Line.Stroke = new SolidColorBrush(System.Windows.Media.Color.FromArgb(Cam2_ForeGroundColor.A, Cam2_ForeGroundColor.R, Cam2_ForeGroundColor.G, Cam2_ForeGroundColor.B));
                 }
@@ -4851,7 +4859,7 @@ namespace Tellevio.Vision7
                 this.Cam2_ForeGroundColor = ForeGroundColor;
                 this.Cam2_BackGroundColor = BackGroundColor;
                 Grabber.setColor(1, this.Cam2_ForeGroundColor, this.Cam2_BackGroundColor);
-                if (Modus == e_Modus.Falschfarbe)
+                if (Cam2_Modus == e_Modus.Falschfarbe)
                 {
                     Read_Line.Stroke = new SolidColorBrush(System.Windows.Media.Color.FromArgb(Cam2_ForeGroundColor.A, Cam2_ForeGroundColor.R, Cam2_ForeGroundColor.G, Cam2_ForeGroundColor.B));
                 }
@@ -4861,7 +4869,7 @@ namespace Tellevio.Vision7
                 this.Cam2_ForeGroundColor = ForeGroundColor;
                 this.Cam2_BackGroundColor = BackGroundColor;
                 Grabber.setColor(2, this.Cam2_ForeGroundColor, this.Cam2_BackGroundColor);
-                if (Modus == e_Modus.Falschfarbe)
+                if (Cam2_Modus == e_Modus.Falschfarbe)
                 {
                     Read_Line.Stroke = new SolidColorBrush(System.Windows.Media.Color.FromArgb(Cam2_ForeGroundColor.A, Cam2_ForeGroundColor.R, Cam2_ForeGroundColor.G, Cam2_ForeGroundColor.B));
                 }
