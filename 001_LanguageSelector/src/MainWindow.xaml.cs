@@ -186,18 +186,21 @@ namespace LanguageSelector
                 File.Copy(AppDomain.CurrentDomain.BaseDirectory + "default.xml", MyOptionsPath);
             }
 
-            // If reading fails, the error is dropped and MyOptions keeps its previous value, which
-            // is null on the first load.
+            // If reading fails, the error is dropped and the values of the template next to the
+            // executable are taken instead.
             try
             {
                 var serializer = new XmlSerializer(typeof(Tellevio_Vision7));
-                var reader = new FileStream(MyOptionsPath, FileMode.Open);
-
-                MyOptions = (Tellevio_Vision7)serializer.Deserialize(reader);
-                reader.Close();
+                using (var reader = new FileStream(MyOptionsPath, FileMode.Open))
+                {
+                    MyOptions = (Tellevio_Vision7)serializer.Deserialize(reader);
+                    reader.Close();
+                }
             }
             catch (Exception )
             {
+                using (var template = new FileStream(AppDomain.CurrentDomain.BaseDirectory + "default.xml", FileMode.Open, FileAccess.Read))
+                    MyOptions = (Tellevio_Vision7)new XmlSerializer(typeof(Tellevio_Vision7)).Deserialize(template);
             }
 
             // Missing sections are filled before any field is read or the file is written back.
