@@ -481,6 +481,14 @@ internal unsafe partial class Module1
 			{
 				((IDisposable)managementObjectEnumerator).Dispose();
 			}
+			if (managementObjectCollection != null)
+			{
+				managementObjectCollection.Dispose();
+			}
+			if (managementObjectSearcher != null)
+			{
+				managementObjectSearcher.Dispose();
+			}
 		}
 		return false;
 	}
@@ -2639,9 +2647,11 @@ internal unsafe partial class Module1
 		}
 		if (Camid == 1)
 		{
+			free((void*)(*(int*)((long)a + 360L)));
 			*(int*)((long)a + 360L) = (int)ptr2;
 			return;
 		}
+		free((void*)(*(int*)((long)a + 548L)));
 		*(int*)((long)a + 548L) = (int)ptr2;
 	}
 
@@ -4292,21 +4302,21 @@ internal unsafe partial class Module1
 		case Tellevio.Vision7Grabber.eVideoCommand.VC_CCUOffsetTop:
 			if (Camid == 1)
 			{
-				DrawDeviceSetOffsetTop(drawDevice, 1, 0U);
+				DrawDeviceSetOffsetTop(drawDevice, 1, (uint)value);
 			}
 			else
 			{
-				DrawDeviceSetOffsetTop(drawDevice, 2, 0U);
+				DrawDeviceSetOffsetTop(drawDevice, 2, (uint)value);
 			}
 			break;
 		case Tellevio.Vision7Grabber.eVideoCommand.VC_CCUOffsetLeft:
 			if (Camid == 1)
 			{
-				DrawDeviceSetOffsetLeft(drawDevice, 1, 0U);
+				DrawDeviceSetOffsetLeft(drawDevice, 1, (uint)value);
 			}
 			else
 			{
-				DrawDeviceSetOffsetLeft(drawDevice, 2, 0U);
+				DrawDeviceSetOffsetLeft(drawDevice, 2, (uint)value);
 			}
 			break;
 		}
