@@ -188,19 +188,16 @@ namespace LanguageSelector
 
             // If reading fails, the error is dropped and the values of the template next to the
             // executable are taken instead.
+            var serializer = new XmlSerializer(typeof(Tellevio_Vision7));
             try
             {
-                var serializer = new XmlSerializer(typeof(Tellevio_Vision7));
                 using (var reader = new FileStream(MyOptionsPath, FileMode.Open))
-                {
                     MyOptions = (Tellevio_Vision7)serializer.Deserialize(reader);
-                    reader.Close();
-                }
             }
             catch (Exception )
             {
                 using (var template = new FileStream(AppDomain.CurrentDomain.BaseDirectory + "default.xml", FileMode.Open, FileAccess.Read))
-                    MyOptions = (Tellevio_Vision7)new XmlSerializer(typeof(Tellevio_Vision7)).Deserialize(template);
+                    MyOptions = (Tellevio_Vision7)serializer.Deserialize(template);
             }
 
             // Missing sections are filled before any field is read or the file is written back.

@@ -135,10 +135,7 @@ namespace Tellevio.Vision7
                 XmlSerializer mySerializer = new XmlSerializer(typeof(Vision6_Hotkeys));
 
                 using (Stream fs = new FileStream(this.Filename, FileMode.Open))
-                {
                     MyHotkeys = (Vision6_Hotkeys)mySerializer.Deserialize(fs);
-                    fs.Close();
-                }
 
                 WriteLine("Load Hotkeys done");
             }

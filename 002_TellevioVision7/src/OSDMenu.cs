@@ -406,10 +406,7 @@ namespace Tellevio.Vision7
             {
                 XmlSerializer SerializerObj = new XmlSerializer(typeof(Tellevio_Vision7));
                 using (System.IO.Stream FileStream = new FileStream(this.MyOptionsPath, FileMode.Open))
-                {
                     this.MyOptions = (Tellevio_Vision7)SerializerObj.Deserialize(FileStream);
-                    FileStream.Close();
-                }
                 this.CheckMyOptions();
                 WriteLine("Load settings done");
             }
@@ -444,10 +441,7 @@ namespace Tellevio.Vision7
             {
                 XmlSerializer SerializerObj = new XmlSerializer(typeof(Tellevio_Vision7));
                 using (System.IO.Stream FileStream = new FileStream(this.MyOptionsPath, FileMode.Open))
-                {
                     this.MyOptions = (Tellevio_Vision7)SerializerObj.Deserialize(FileStream);
-                    FileStream.Close();
-                }
                 this.CheckMyOptions();
                 WriteLine("Load settings done");
             }
@@ -625,10 +619,7 @@ namespace Tellevio.Vision7
             {
                 XmlSerializer SerializerObj = new XmlSerializer(typeof(Tellevio_Vision7));
                 using (System.IO.Stream FileStream = new FileStream(this.MyOptionsPath, FileMode.Open))
-                {
                     this.MyOptions = (Tellevio_Vision7)SerializerObj.Deserialize(FileStream);
-                    FileStream.Close();
-                }
                 this.CheckMyOptions();
                 WriteLine("Load settings done");
             }
