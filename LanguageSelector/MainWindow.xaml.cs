@@ -220,110 +220,110 @@ namespace LanguageSelector
             {
                 // Profiles are filled first. A SystemException anywhere in the loop ends the whole
                 // method, so the general settings below would then stay unfilled.
-                foreach (Tellevio_Vision7Profil prodile in MyOptions.Profil)
+                foreach (Tellevio_Vision7Profil profil in MyOptions.Profil)
                 {
                     // Only a missing section is replaced. A section that is present keeps whatever
                     // the file held, even if some of its fields are absent.
-                    if (prodile.Window == null)
+                    if (profil.Window == null)
                     {
-                        prodile.Window = new Tellevio_Vision7ProfilWindow();
-                        prodile.Window.Height = 480;
-                        prodile.Window.Width = 640;
-                        prodile.Window.Left = 0;
-                        prodile.Window.Top = 0;
+                        profil.Window = new Tellevio_Vision7ProfilWindow();
+                        profil.Window.Height = 480;
+                        profil.Window.Width = 640;
+                        profil.Window.Left = 0;
+                        profil.Window.Top = 0;
 
-                        prodile.Window.WindowState = (byte)WindowState.Normal;
-                        prodile.Window.SplitScreen_Position = 0;
+                        profil.Window.WindowState = (byte)WindowState.Normal;
+                        profil.Window.SplitScreen_Position = 0;
                     }
 
-                    if (prodile.Camera == null)
+                    if (profil.Camera == null)
                     {
-                        prodile.Camera = new Tellevio_Vision7ProfilCamera();
-                        prodile.Camera.AutoFocus = true;
-                        prodile.Camera.Camera = 0;
-                        prodile.Camera.Shutter = 0;
+                        profil.Camera = new Tellevio_Vision7ProfilCamera();
+                        profil.Camera.AutoFocus = true;
+                        profil.Camera.Camera = 0;
+                        profil.Camera.Shutter = 0;
                     }
 
-                    if (prodile.Picture == null)
+                    if (profil.Picture == null)
                     {
-                        prodile.Picture = new Tellevio_Vision7ProfilPicture();
-                        prodile.Picture.Modus = 0;
-                        prodile.Picture.Rotation = 0;
-                        prodile.Picture.Stabilisator = 0;
+                        profil.Picture = new Tellevio_Vision7ProfilPicture();
+                        profil.Picture.Modus = 0;
+                        profil.Picture.Rotation = 0;
+                        profil.Picture.Stabilisator = 0;
                         // These nested checks only run when Picture itself was missing, so a
                         // Picture from the file without these subsections is left as it is.
-                        if (prodile.Picture.RealColor == null)
+                        if (profil.Picture.RealColor == null)
                         {
-                            prodile.Picture.RealColor = new Tellevio_Vision7ProfilPictureRealColor();
-                            prodile.Picture.RealColor.Brightnes = 25;
-                            prodile.Picture.RealColor.Contrast = 25;
+                            profil.Picture.RealColor = new Tellevio_Vision7ProfilPictureRealColor();
+                            profil.Picture.RealColor.Brightnes = 25;
+                            profil.Picture.RealColor.Contrast = 25;
                         }
-                        if (prodile.Picture.Grayscale == null)
+                        if (profil.Picture.Grayscale == null)
                         {
-                            prodile.Picture.Grayscale = new Tellevio_Vision7ProfilPictureGrayscale();
-                            prodile.Picture.Grayscale.Brightnes = 25;
-                            prodile.Picture.Grayscale.Contrast = 25;
+                            profil.Picture.Grayscale = new Tellevio_Vision7ProfilPictureGrayscale();
+                            profil.Picture.Grayscale.Brightnes = 25;
+                            profil.Picture.Grayscale.Contrast = 25;
                         }
-                        if (prodile.Picture.PseudoColor == null)
+                        if (profil.Picture.PseudoColor == null)
                         {
-                            prodile.Picture.PseudoColor = new Tellevio_Vision7ProfilPicturePseudoColor();
-                            prodile.Picture.PseudoColor.Brightnes = 25;
-                            prodile.Picture.PseudoColor.Contrast = 25;
-                        }
-                    }
-                    if (prodile.PseudoColor_Options == null)
-                    {
-                        prodile.PseudoColor_Options = new Tellevio_Vision7ProfilPseudoColor_Options();
-                        prodile.PseudoColor_Options.Threshold = 127;
-                        prodile.PseudoColor_Options.Steepness = 20;
-                        prodile.PseudoColor_Options.Correction = false;
-                        prodile.PseudoColor_Options.ColorCombination = 0;
-                    }
-                    if (prodile.KameraTeilung == null)
-                    {
-                        prodile.KameraTeilung = new Tellevio_Vision7ProfilKameraTeilung();
-                        prodile.KameraTeilung.KameraTeilung = 0;
-                        prodile.KameraTeilung.PIP_Pos = 0;
-                        prodile.KameraTeilung.PIP_Size = 0;
-                    }
-                    if (prodile.Cam2_Camera == null)
-                    {
-                        prodile.Cam2_Camera = new Tellevio_Vision7ProfilCam2_Camera();
-                        prodile.Cam2_Camera.AutoFocus = true;
-                        prodile.Cam2_Camera.Shutter = 0;
-                    }
-                    if (prodile.Cam2_Picture == null)
-                    {
-                        prodile.Cam2_Picture = new Tellevio_Vision7ProfilCam2_Picture();
-                        prodile.Cam2_Picture.Modus = 0;
-                        prodile.Cam2_Picture.Rotation = 0;
-                        prodile.Cam2_Picture.Stabilisator = 0;
-                        if (prodile.Cam2_Picture.RealColor == null)
-                        {
-                            prodile.Cam2_Picture.RealColor = new Tellevio_Vision7ProfilCam2_PictureRealColor();
-                            prodile.Cam2_Picture.RealColor.Brightnes = 25;
-                            prodile.Cam2_Picture.RealColor.Contrast = 25;
-                        }
-                        if (prodile.Cam2_Picture.Grayscale == null)
-                        {
-                            prodile.Cam2_Picture.Grayscale = new Tellevio_Vision7ProfilCam2_PictureGrayscale();
-                            prodile.Cam2_Picture.Grayscale.Brightnes = 25;
-                            prodile.Cam2_Picture.Grayscale.Contrast = 25;
-                        }
-                        if (prodile.Cam2_Picture.PseudoColor == null)
-                        {
-                            prodile.Cam2_Picture.PseudoColor = new Tellevio_Vision7ProfilCam2_PicturePseudoColor();
-                            prodile.Cam2_Picture.PseudoColor.Brightnes = 25;
-                            prodile.Cam2_Picture.PseudoColor.Contrast = 25;
+                            profil.Picture.PseudoColor = new Tellevio_Vision7ProfilPicturePseudoColor();
+                            profil.Picture.PseudoColor.Brightnes = 25;
+                            profil.Picture.PseudoColor.Contrast = 25;
                         }
                     }
-                    if (prodile.Cam2_PseudoColor_Options == null)
+                    if (profil.PseudoColor_Options == null)
                     {
-                        prodile.Cam2_PseudoColor_Options = new Tellevio_Vision7ProfilCam2_PseudoColor_Options();
-                        prodile.Cam2_PseudoColor_Options.Threshold = 127;
-                        prodile.Cam2_PseudoColor_Options.Steepness = 20;
-                        prodile.Cam2_PseudoColor_Options.Correction = false;
-                        prodile.Cam2_PseudoColor_Options.ColorCombination = 0;
+                        profil.PseudoColor_Options = new Tellevio_Vision7ProfilPseudoColor_Options();
+                        profil.PseudoColor_Options.Threshold = 127;
+                        profil.PseudoColor_Options.Steepness = 20;
+                        profil.PseudoColor_Options.Correction = false;
+                        profil.PseudoColor_Options.ColorCombination = 0;
+                    }
+                    if (profil.KameraTeilung == null)
+                    {
+                        profil.KameraTeilung = new Tellevio_Vision7ProfilKameraTeilung();
+                        profil.KameraTeilung.KameraTeilung = 0;
+                        profil.KameraTeilung.PIP_Pos = 0;
+                        profil.KameraTeilung.PIP_Size = 0;
+                    }
+                    if (profil.Cam2_Camera == null)
+                    {
+                        profil.Cam2_Camera = new Tellevio_Vision7ProfilCam2_Camera();
+                        profil.Cam2_Camera.AutoFocus = true;
+                        profil.Cam2_Camera.Shutter = 0;
+                    }
+                    if (profil.Cam2_Picture == null)
+                    {
+                        profil.Cam2_Picture = new Tellevio_Vision7ProfilCam2_Picture();
+                        profil.Cam2_Picture.Modus = 0;
+                        profil.Cam2_Picture.Rotation = 0;
+                        profil.Cam2_Picture.Stabilisator = 0;
+                        if (profil.Cam2_Picture.RealColor == null)
+                        {
+                            profil.Cam2_Picture.RealColor = new Tellevio_Vision7ProfilCam2_PictureRealColor();
+                            profil.Cam2_Picture.RealColor.Brightnes = 25;
+                            profil.Cam2_Picture.RealColor.Contrast = 25;
+                        }
+                        if (profil.Cam2_Picture.Grayscale == null)
+                        {
+                            profil.Cam2_Picture.Grayscale = new Tellevio_Vision7ProfilCam2_PictureGrayscale();
+                            profil.Cam2_Picture.Grayscale.Brightnes = 25;
+                            profil.Cam2_Picture.Grayscale.Contrast = 25;
+                        }
+                        if (profil.Cam2_Picture.PseudoColor == null)
+                        {
+                            profil.Cam2_Picture.PseudoColor = new Tellevio_Vision7ProfilCam2_PicturePseudoColor();
+                            profil.Cam2_Picture.PseudoColor.Brightnes = 25;
+                            profil.Cam2_Picture.PseudoColor.Contrast = 25;
+                        }
+                    }
+                    if (profil.Cam2_PseudoColor_Options == null)
+                    {
+                        profil.Cam2_PseudoColor_Options = new Tellevio_Vision7ProfilCam2_PseudoColor_Options();
+                        profil.Cam2_PseudoColor_Options.Threshold = 127;
+                        profil.Cam2_PseudoColor_Options.Steepness = 20;
+                        profil.Cam2_PseudoColor_Options.Correction = false;
+                        profil.Cam2_PseudoColor_Options.ColorCombination = 0;
                     }
                 }
 
@@ -336,7 +336,7 @@ namespace LanguageSelector
                     MyOptions.Einstellungen.SaveImageFolder = "";
                     MyOptions.Einstellungen.Size = 10;
                     MyOptions.Einstellungen.TabletModus = true;
-                    MyOptions.Einstellungen.Transparenz = (double)0.75;
+                    MyOptions.Einstellungen.Transparenz = 0.75;
                     MyOptions.Einstellungen.Display_Dark_Time = 0;
                     MyOptions.Einstellungen.Display_Power_Time = 0;
                     MyOptions.Einstellungen.Power_Off_Time = 0;
