@@ -148,8 +148,7 @@ namespace Tellevio.Vision7
         private const int Belichtungszeit_min = 0;
         private const int Belichtungszeit_max = 21;
         /// <summary>
-        /// Saturation and colour gain are stepped by 1 within 0..14; the menu code in Plus, Minus
-        /// and ChangeValue uses the literal 14 for the same bound.
+        /// Saturation and colour gain are stepped by 1 within 0..14.
         /// </summary>
         private const int Saettigung_min = 0;
         private const int Saettigung_max = 14;
@@ -1141,30 +1140,28 @@ namespace Tellevio.Vision7
             switch (Menupos)
             {
                 case e_Menupos.Kontrast:
-                    e_Modus Kameramodus;
                     if ((p_DeviceID > 1 && Grabber.is2PreviewSystem()) || Grabber.isMKIOnly())
                     {
-                        Kameramodus = Cam2_Modus;
-                        switch (Kameramodus)
+                        switch (Cam2_Modus)
                         {
                             case e_Modus.Echtfarbe:
                                 if (Cam2_Kontrast < Kontrast_max)
                                 {
-                                    Cam2_Kontrast += 5;
+                                    Cam2_Kontrast += Kontrast_step;
                                 }
                                 Grabber.SendVideoCommand(Tellevio.Vision7Grabber.eVideoCommand.Kontrast, Cam2_Kontrast);
                                 break;
                             case e_Modus.Graustufen:
                                 if (Cam2_Graustufen_Kontrast < Kontrast_max)
                                 {
-                                    Cam2_Graustufen_Kontrast += 5;
+                                    Cam2_Graustufen_Kontrast += Kontrast_step;
                                 }
                                 Grabber.SendVideoCommand(Tellevio.Vision7Grabber.eVideoCommand.GS_Kontrast, Cam2_Graustufen_Kontrast);
                                 break;
                             case e_Modus.Falschfarbe:
                                 if (Cam2_Pseudo_Kontrast < Kontrast_max)
                                 {
-                                    Cam2_Pseudo_Kontrast += 5;
+                                    Cam2_Pseudo_Kontrast += Kontrast_step;
                                 }
                                 Grabber.SendVideoCommand(Tellevio.Vision7Grabber.eVideoCommand.FK_Kontrast, Cam2_Pseudo_Kontrast);
                                 break;
@@ -1172,27 +1169,26 @@ namespace Tellevio.Vision7
                     }
                     else
                     {
-                        Kameramodus = Modus;
-                        switch (Kameramodus)
+                        switch (Modus)
                         {
                             case e_Modus.Echtfarbe:
                                 if (Kontrast < Kontrast_max)
                                 {
-                                    Kontrast += 5;
+                                    Kontrast += Kontrast_step;
                                 }
                                 Grabber.SendVideoCommand(Tellevio.Vision7Grabber.eVideoCommand.Kontrast, Kontrast);
                                 break;
                             case e_Modus.Graustufen:
                                 if (Graustufen_Kontrast < Kontrast_max)
                                 {
-                                    Graustufen_Kontrast += 5;
+                                    Graustufen_Kontrast += Kontrast_step;
                                 }
                                 Grabber.SendVideoCommand(Tellevio.Vision7Grabber.eVideoCommand.GS_Kontrast, Graustufen_Kontrast);
                                 break;
                             case e_Modus.Falschfarbe:
                                 if (Pseudo_Kontrast < Kontrast_max)
                                 {
-                                    Pseudo_Kontrast += 5;
+                                    Pseudo_Kontrast += Kontrast_step;
                                 }
                                 Grabber.SendVideoCommand(Tellevio.Vision7Grabber.eVideoCommand.FK_Kontrast, Pseudo_Kontrast);
                                 break;
@@ -1202,27 +1198,26 @@ namespace Tellevio.Vision7
                 case e_Menupos.Helligkeit:
                     if ((p_DeviceID > 1 && Grabber.is2PreviewSystem()) || Grabber.isMKIOnly())
                     {
-                        Kameramodus = Cam2_Modus;
-                        switch (Kameramodus)
+                        switch (Cam2_Modus)
                         {
                             case e_Modus.Echtfarbe:
                                 if (Cam2_Helligkeit < Helligkeit_max)
                                 {
-                                    Cam2_Helligkeit += 10;
+                                    Cam2_Helligkeit += Helligkeit_step;
                                 }
                                 Grabber.SendVideoCommand(Tellevio.Vision7Grabber.eVideoCommand.Helligkeit, Cam2_Helligkeit);
                                 break;
                             case e_Modus.Graustufen:
                                 if (Cam2_Graustufen_Helligkeit < Helligkeit_max)
                                 {
-                                    Cam2_Graustufen_Helligkeit += 10;
+                                    Cam2_Graustufen_Helligkeit += Helligkeit_step;
                                 }
                                 Grabber.SendVideoCommand(Tellevio.Vision7Grabber.eVideoCommand.GS_Helligkeit, Cam2_Graustufen_Helligkeit);
                                 break;
                             case e_Modus.Falschfarbe:
                                 if (Cam2_Pseudo_Helligkeit < Helligkeit_max)
                                 {
-                                    Cam2_Pseudo_Helligkeit += 10;
+                                    Cam2_Pseudo_Helligkeit += Helligkeit_step;
                                 }
                                 Grabber.SendVideoCommand(Tellevio.Vision7Grabber.eVideoCommand.FK_Helligkeit, Cam2_Pseudo_Helligkeit);
                                 break;
@@ -1230,27 +1225,26 @@ namespace Tellevio.Vision7
                     }
                     else
                     {
-                        Kameramodus = Modus;
-                        switch (Kameramodus)
+                        switch (Modus)
                         {
                             case e_Modus.Echtfarbe:
                                 if (Helligkeit < Helligkeit_max)
                                 {
-                                    Helligkeit += 10;
+                                    Helligkeit += Helligkeit_step;
                                 }
                                 Grabber.SendVideoCommand(Tellevio.Vision7Grabber.eVideoCommand.Helligkeit, Helligkeit);
                                 break;
                             case e_Modus.Graustufen:
                                 if (Graustufen_Helligkeit < Helligkeit_max)
                                 {
-                                    Graustufen_Helligkeit += 10;
+                                    Graustufen_Helligkeit += Helligkeit_step;
                                 }
                                 Grabber.SendVideoCommand(Tellevio.Vision7Grabber.eVideoCommand.GS_Helligkeit, Graustufen_Helligkeit);
                                 break;
                             case e_Modus.Falschfarbe:
                                 if (Pseudo_Helligkeit < Helligkeit_max)
                                 {
-                                    Pseudo_Helligkeit += 10;
+                                    Pseudo_Helligkeit += Helligkeit_step;
                                 }
                                 Grabber.SendVideoCommand(Tellevio.Vision7Grabber.eVideoCommand.FK_Helligkeit, Pseudo_Helligkeit);
                                 break;
@@ -1261,14 +1255,14 @@ namespace Tellevio.Vision7
                     // Saturation, colour gain and sharpness are sent only when they change.
                     // Brightness, contrast, threshold, steepness and exposure are re-sent even
                     // when already at their limit.
-                    if (Saettigung < 14)
+                    if (Saettigung < Saettigung_max)
                     {
                         Saettigung++;
                         Grabber.SendCamCommand(Tellevio.Vision7Grabber.eCamCommand.Saettigung, Saettigung);
                     }
                     break;
                 case e_Menupos.Farbverstaerkung:
-                    if (Farbverstaerkung < 14)
+                    if (Farbverstaerkung < Farbverstaerkung_max)
                     {
                         Farbverstaerkung++;
                         Grabber.SendCamCommand(Tellevio.Vision7Grabber.eCamCommand.Farbverstaerkung, Farbverstaerkung);
@@ -1412,30 +1406,28 @@ namespace Tellevio.Vision7
             switch (Menupos)
             {
                 case e_Menupos.Kontrast:
-                    e_Modus Kameramodus;
                     if ((p_DeviceID > 1 && Grabber.is2PreviewSystem()) || Grabber.isMKIOnly())
                     {
-                        Kameramodus = Cam2_Modus;
-                        switch (Kameramodus)
+                        switch (Cam2_Modus)
                         {
                             case e_Modus.Echtfarbe:
                                 if (Cam2_Kontrast > Kontrast_min)
                                 {
-                                    Cam2_Kontrast -= 5;
+                                    Cam2_Kontrast -= Kontrast_step;
                                 }
                                 Grabber.SendVideoCommand(Tellevio.Vision7Grabber.eVideoCommand.Kontrast, Cam2_Kontrast);
                                 break;
                             case e_Modus.Graustufen:
                                 if (Cam2_Graustufen_Kontrast > Kontrast_min)
                                 {
-                                    Cam2_Graustufen_Kontrast -= 5;
+                                    Cam2_Graustufen_Kontrast -= Kontrast_step;
                                 }
                                 Grabber.SendVideoCommand(Tellevio.Vision7Grabber.eVideoCommand.GS_Kontrast, Cam2_Graustufen_Kontrast);
                                 break;
                             case e_Modus.Falschfarbe:
                                 if (Cam2_Pseudo_Kontrast > Kontrast_min)
                                 {
-                                    Cam2_Pseudo_Kontrast -= 5;
+                                    Cam2_Pseudo_Kontrast -= Kontrast_step;
                                 }
                                 Grabber.SendVideoCommand(Tellevio.Vision7Grabber.eVideoCommand.FK_Kontrast, Cam2_Pseudo_Kontrast);
                                 break;
@@ -1443,27 +1435,26 @@ namespace Tellevio.Vision7
                     }
                     else
                     {
-                        Kameramodus = Modus;
-                        switch (Kameramodus)
+                        switch (Modus)
                         {
                             case e_Modus.Echtfarbe:
                                 if (Kontrast > Kontrast_min)
                                 {
-                                    Kontrast -= 5;
+                                    Kontrast -= Kontrast_step;
                                 }
                                 Grabber.SendVideoCommand(Tellevio.Vision7Grabber.eVideoCommand.Kontrast, Kontrast);
                                 break;
                             case e_Modus.Graustufen:
                                 if (Graustufen_Kontrast > Kontrast_min)
                                 {
-                                    Graustufen_Kontrast -= 5;
+                                    Graustufen_Kontrast -= Kontrast_step;
                                 }
                                 Grabber.SendVideoCommand(Tellevio.Vision7Grabber.eVideoCommand.GS_Kontrast, Graustufen_Kontrast);
                                 break;
                             case e_Modus.Falschfarbe:
                                 if (Pseudo_Kontrast > Kontrast_min)
                                 {
-                                    Pseudo_Kontrast -= 5;
+                                    Pseudo_Kontrast -= Kontrast_step;
                                 }
                                 Grabber.SendVideoCommand(Tellevio.Vision7Grabber.eVideoCommand.FK_Kontrast, Pseudo_Kontrast);
                                 break;
@@ -1473,27 +1464,26 @@ namespace Tellevio.Vision7
                 case e_Menupos.Helligkeit:
                     if ((p_DeviceID > 1 && Grabber.is2PreviewSystem()) || Grabber.isMKIOnly())
                     {
-                        Kameramodus = Cam2_Modus;
-                        switch (Kameramodus)
+                        switch (Cam2_Modus)
                         {
                             case e_Modus.Echtfarbe:
                                 if (Cam2_Helligkeit > Helligkeit_min)
                                 {
-                                    Cam2_Helligkeit -= 10;
+                                    Cam2_Helligkeit -= Helligkeit_step;
                                 }
                                 Grabber.SendVideoCommand(Tellevio.Vision7Grabber.eVideoCommand.Helligkeit, Cam2_Helligkeit);
                                 break;
                             case e_Modus.Graustufen:
                                 if (Cam2_Graustufen_Helligkeit > Helligkeit_min)
                                 {
-                                    Cam2_Graustufen_Helligkeit -= 10;
+                                    Cam2_Graustufen_Helligkeit -= Helligkeit_step;
                                 }
                                 Grabber.SendVideoCommand(Tellevio.Vision7Grabber.eVideoCommand.GS_Helligkeit, Cam2_Graustufen_Helligkeit);
                                 break;
                             case e_Modus.Falschfarbe:
                                 if (Cam2_Pseudo_Helligkeit > Helligkeit_min)
                                 {
-                                    Cam2_Pseudo_Helligkeit -= 10;
+                                    Cam2_Pseudo_Helligkeit -= Helligkeit_step;
                                 }
                                 Grabber.SendVideoCommand(Tellevio.Vision7Grabber.eVideoCommand.FK_Helligkeit, Cam2_Pseudo_Helligkeit);
                                 break;
@@ -1501,27 +1491,26 @@ namespace Tellevio.Vision7
                     }
                     else
                     {
-                        Kameramodus = Modus;
-                        switch (Kameramodus)
+                        switch (Modus)
                         {
                             case e_Modus.Echtfarbe:
                                 if (Helligkeit > Helligkeit_min)
                                 {
-                                    Helligkeit -= 10;
+                                    Helligkeit -= Helligkeit_step;
                                 }
                                 Grabber.SendVideoCommand(Tellevio.Vision7Grabber.eVideoCommand.Helligkeit, Helligkeit);
                                 break;
                             case e_Modus.Graustufen:
                                 if (Graustufen_Helligkeit > Helligkeit_min)
                                 {
-                                    Graustufen_Helligkeit -= 10;
+                                    Graustufen_Helligkeit -= Helligkeit_step;
                                 }
                                 Grabber.SendVideoCommand(Tellevio.Vision7Grabber.eVideoCommand.GS_Helligkeit, Graustufen_Helligkeit);
                                 break;
                             case e_Modus.Falschfarbe:
                                 if (Pseudo_Helligkeit > Helligkeit_min)
                                 {
-                                    Pseudo_Helligkeit -= 10;
+                                    Pseudo_Helligkeit -= Helligkeit_step;
                                 }
                                 Grabber.SendVideoCommand(Tellevio.Vision7Grabber.eVideoCommand.FK_Helligkeit, Pseudo_Helligkeit);
                                 break;
@@ -2710,7 +2699,7 @@ namespace Tellevio.Vision7
         public void SetHelligkeit(int value)
         {
             int Helligkeit = (value - 25);
-            Helligkeit *= 10;
+            Helligkeit *= Helligkeit_step;
             if ((p_DeviceID > 1 && Grabber.is2PreviewSystem()) || Grabber.isMKIOnly())
             {
                 switch (Cam2_Modus)
@@ -2756,7 +2745,7 @@ namespace Tellevio.Vision7
         public void SetKontrast(int value)
         {
             int Kontrast = (value - 25);
-            Kontrast *= 5;
+            Kontrast *= Kontrast_step;
             if ((p_DeviceID > 1 && Grabber.is2PreviewSystem()) || Grabber.isMKIOnly())
             {
                 switch (Cam2_Modus)
@@ -3261,7 +3250,7 @@ namespace Tellevio.Vision7
                         // 25) * 10 = 0 and 40 gives 150. The stored value is not range-checked
                         // here.
                         Wert -= 25;
-                        Wert *= 10;
+                        Wert *= Helligkeit_step;
                         this.Helligkeit = Wert;
                         Grabber.SendVideoCommand(1, Tellevio.Vision7Grabber.eVideoCommand.Helligkeit, Helligkeit);
 
@@ -3269,34 +3258,34 @@ namespace Tellevio.Vision7
                         // Stored contrast 0..50 maps to -125..125 in steps of 5: 30 gives (30 -
                         // 25) * 5 = 25.
                         Wert -= 25;
-                        Wert *= 5;
+                        Wert *= Kontrast_step;
                         this.Kontrast = Wert;
                         Grabber.SendVideoCommand(1, Tellevio.Vision7Grabber.eVideoCommand.Kontrast, Kontrast);
                         #endregion
                         #region Grayscale
                         Wert = MyProfil.Picture.Grayscale.Brightnes;
                         Wert -= 25;
-                        Wert *= 10;
+                        Wert *= Helligkeit_step;
                         this.Graustufen_Helligkeit = Wert;
                         Grabber.SendVideoCommand(1, Tellevio.Vision7Grabber.eVideoCommand.GS_Helligkeit, Graustufen_Helligkeit);
 
 
                         Wert = MyProfil.Picture.Grayscale.Contrast;
                         Wert -= 25;
-                        Wert *= 5;
+                        Wert *= Kontrast_step;
                         this.Graustufen_Kontrast = Wert;
                         Grabber.SendVideoCommand(1, Tellevio.Vision7Grabber.eVideoCommand.GS_Kontrast, Graustufen_Kontrast);
                         #endregion
                         #region PseudoColor
                         Wert = MyProfil.Picture.PseudoColor.Brightnes;
                         Wert -= 25;
-                        Wert *= 10;
+                        Wert *= Helligkeit_step;
                         this.Pseudo_Helligkeit = Wert;
                         Grabber.SendVideoCommand(1, Tellevio.Vision7Grabber.eVideoCommand.FK_Helligkeit, Pseudo_Helligkeit);
 
                         Wert = MyProfil.Picture.PseudoColor.Contrast;
                         Wert -= 25;
-                        Wert *= 5;
+                        Wert *= Kontrast_step;
                         this.Pseudo_Kontrast = Wert;
                         Grabber.SendVideoCommand(1, Tellevio.Vision7Grabber.eVideoCommand.FK_Kontrast, Pseudo_Kontrast);
                         #endregion
@@ -3345,40 +3334,40 @@ namespace Tellevio.Vision7
                         #region Bildkorrektur (Anpassung)
                         Wert = MyProfil.Cam2_Picture.RealColor.Brightnes;
                         Wert -= 25;
-                        Wert *= 10;
+                        Wert *= Helligkeit_step;
                         this.Cam2_Helligkeit = Wert;
                         Grabber.SendVideoCommand(2, Tellevio.Vision7Grabber.eVideoCommand.Helligkeit, Cam2_Helligkeit);
 
                         Wert = MyProfil.Cam2_Picture.RealColor.Contrast;
                         Wert -= 25;
-                        Wert *= 5;
+                        Wert *= Kontrast_step;
                         this.Cam2_Kontrast = Wert;
                         Grabber.SendVideoCommand(2, Tellevio.Vision7Grabber.eVideoCommand.Kontrast, Cam2_Kontrast);
                         #endregion
                         #region Grayscale
                         Wert = MyProfil.Cam2_Picture.Grayscale.Brightnes;
                         Wert -= 25;
-                        Wert *= 10;
+                        Wert *= Helligkeit_step;
                         this.Cam2_Graustufen_Helligkeit = Wert;
                         Grabber.SendVideoCommand(2, Tellevio.Vision7Grabber.eVideoCommand.GS_Helligkeit, Cam2_Graustufen_Helligkeit);
 
 
                         Wert = MyProfil.Cam2_Picture.Grayscale.Contrast;
                         Wert -= 25;
-                        Wert *= 5;
+                        Wert *= Kontrast_step;
                         this.Cam2_Graustufen_Kontrast = Wert;
                         Grabber.SendVideoCommand(2, Tellevio.Vision7Grabber.eVideoCommand.GS_Kontrast, Cam2_Graustufen_Kontrast);
                         #endregion
                         #region PseudoColor
                         Wert = MyProfil.Cam2_Picture.PseudoColor.Brightnes;
                         Wert -= 25;
-                        Wert *= 10;
+                        Wert *= Helligkeit_step;
                         this.Cam2_Pseudo_Helligkeit = Wert;
                         Grabber.SendVideoCommand(2, Tellevio.Vision7Grabber.eVideoCommand.FK_Helligkeit, Cam2_Pseudo_Helligkeit);
 
                         Wert = MyProfil.Cam2_Picture.PseudoColor.Contrast;
                         Wert -= 25;
-                        Wert *= 5;
+                        Wert *= Kontrast_step;
                         this.Cam2_Pseudo_Kontrast = Wert;
                         Grabber.SendVideoCommand(2, Tellevio.Vision7Grabber.eVideoCommand.FK_Kontrast, Cam2_Pseudo_Kontrast);
                         #endregion
@@ -3576,27 +3565,27 @@ namespace Tellevio.Vision7
                     // Example of the stored scale: brightness -30 is stored as (-30 + 250) / 10 =
                     // 22 and contrast 15 as (15 + 125) / 5 = 28. Load_Profile turns them back into
                     // (22 - 25) * 10 = -30 and (28 - 25) * 5 = 15.
-                    if (MyProfil.Picture.RealColor.Brightnes != (byte)(((this.Helligkeit) + Math.Abs(Helligkeit_min)) / 10))
+                    if (MyProfil.Picture.RealColor.Brightnes != (byte)(((this.Helligkeit) + Math.Abs(Helligkeit_min)) / Helligkeit_step))
                     {
                         ProfilChanged = true;
                     }
-                    if (MyProfil.Picture.RealColor.Contrast != (byte)((this.Kontrast + Math.Abs(Kontrast_min)) / 5))
+                    if (MyProfil.Picture.RealColor.Contrast != (byte)((this.Kontrast + Math.Abs(Kontrast_min)) / Kontrast_step))
                     {
                         ProfilChanged = true;
                     }
-                    if (MyProfil.Picture.Grayscale.Brightnes != (byte)(((this.Graustufen_Helligkeit) + Math.Abs(Helligkeit_min)) / 10))
+                    if (MyProfil.Picture.Grayscale.Brightnes != (byte)(((this.Graustufen_Helligkeit) + Math.Abs(Helligkeit_min)) / Helligkeit_step))
                     {
                         ProfilChanged = true;
                     }
-                    if (MyProfil.Picture.Grayscale.Contrast != (byte)((this.Graustufen_Kontrast + Math.Abs(Kontrast_min)) / 5))
+                    if (MyProfil.Picture.Grayscale.Contrast != (byte)((this.Graustufen_Kontrast + Math.Abs(Kontrast_min)) / Kontrast_step))
                     {
                         ProfilChanged = true;
                     }
-                    if (MyProfil.Picture.PseudoColor.Brightnes != (byte)(((this.Pseudo_Helligkeit) + Math.Abs(Helligkeit_min)) / 10))
+                    if (MyProfil.Picture.PseudoColor.Brightnes != (byte)(((this.Pseudo_Helligkeit) + Math.Abs(Helligkeit_min)) / Helligkeit_step))
                     {
                         ProfilChanged = true;
                     }
-                    if (MyProfil.Picture.PseudoColor.Contrast != (byte)((this.Pseudo_Kontrast + Math.Abs(Kontrast_min)) / 5))
+                    if (MyProfil.Picture.PseudoColor.Contrast != (byte)((this.Pseudo_Kontrast + Math.Abs(Kontrast_min)) / Kontrast_step))
                     {
                         ProfilChanged = true;
                     }
@@ -3648,27 +3637,27 @@ namespace Tellevio.Vision7
                     {
                         ProfilChanged = true;
                     }
-                    if (MyProfil.Cam2_Picture.RealColor.Brightnes != (byte)(((this.Cam2_Helligkeit) + Math.Abs(Helligkeit_min)) / 10))
+                    if (MyProfil.Cam2_Picture.RealColor.Brightnes != (byte)(((this.Cam2_Helligkeit) + Math.Abs(Helligkeit_min)) / Helligkeit_step))
                     {
                         ProfilChanged = true;
                     }
-                    if (MyProfil.Cam2_Picture.RealColor.Contrast != (byte)((this.Cam2_Kontrast + Math.Abs(Kontrast_min)) / 5))
+                    if (MyProfil.Cam2_Picture.RealColor.Contrast != (byte)((this.Cam2_Kontrast + Math.Abs(Kontrast_min)) / Kontrast_step))
                     {
                         ProfilChanged = true;
                     }
-                    if (MyProfil.Cam2_Picture.Grayscale.Brightnes != (byte)(((this.Cam2_Graustufen_Helligkeit) + Math.Abs(Helligkeit_min)) / 10))
+                    if (MyProfil.Cam2_Picture.Grayscale.Brightnes != (byte)(((this.Cam2_Graustufen_Helligkeit) + Math.Abs(Helligkeit_min)) / Helligkeit_step))
                     {
                         ProfilChanged = true;
                     }
-                    if (MyProfil.Cam2_Picture.Grayscale.Contrast != (byte)((this.Cam2_Graustufen_Kontrast + Math.Abs(Kontrast_min)) / 5))
+                    if (MyProfil.Cam2_Picture.Grayscale.Contrast != (byte)((this.Cam2_Graustufen_Kontrast + Math.Abs(Kontrast_min)) / Kontrast_step))
                     {
                         ProfilChanged = true;
                     }
-                    if (MyProfil.Cam2_Picture.PseudoColor.Brightnes != (byte)(((this.Cam2_Pseudo_Helligkeit) + Math.Abs(Helligkeit_min)) / 10))
+                    if (MyProfil.Cam2_Picture.PseudoColor.Brightnes != (byte)(((this.Cam2_Pseudo_Helligkeit) + Math.Abs(Helligkeit_min)) / Helligkeit_step))
                     {
                         ProfilChanged = true;
                     }
-                    if (MyProfil.Cam2_Picture.PseudoColor.Contrast != (byte)((this.Cam2_Pseudo_Kontrast + Math.Abs(Kontrast_min)) / 5))
+                    if (MyProfil.Cam2_Picture.PseudoColor.Contrast != (byte)((this.Cam2_Pseudo_Kontrast + Math.Abs(Kontrast_min)) / Kontrast_step))
                     {
                         ProfilChanged = true;
                     }
@@ -3786,14 +3775,14 @@ namespace Tellevio.Vision7
                         MyProfil.Picture.Modus = (byte)this.Modus;
                         MyProfil.Picture.Stabilisator = (byte)this.p_Bilstabilisator;
 
-                        MyProfil.Picture.RealColor.Brightnes = (byte)(((this.Helligkeit) + Math.Abs(Helligkeit_min)) / 10);
-                        MyProfil.Picture.RealColor.Contrast = (byte)((this.Kontrast + Math.Abs(Kontrast_min)) / 5);
+                        MyProfil.Picture.RealColor.Brightnes = (byte)(((this.Helligkeit) + Math.Abs(Helligkeit_min)) / Helligkeit_step);
+                        MyProfil.Picture.RealColor.Contrast = (byte)((this.Kontrast + Math.Abs(Kontrast_min)) / Kontrast_step);
 
-                        MyProfil.Picture.Grayscale.Brightnes = (byte)(((this.Graustufen_Helligkeit) + Math.Abs(Helligkeit_min)) / 10);
-                        MyProfil.Picture.Grayscale.Contrast = (byte)((this.Graustufen_Kontrast + Math.Abs(Kontrast_min)) / 5);
+                        MyProfil.Picture.Grayscale.Brightnes = (byte)(((this.Graustufen_Helligkeit) + Math.Abs(Helligkeit_min)) / Helligkeit_step);
+                        MyProfil.Picture.Grayscale.Contrast = (byte)((this.Graustufen_Kontrast + Math.Abs(Kontrast_min)) / Kontrast_step);
 
-                        MyProfil.Picture.PseudoColor.Brightnes = (byte)(((this.Pseudo_Helligkeit) + Math.Abs(Helligkeit_min)) / 10);
-                        MyProfil.Picture.PseudoColor.Contrast = (byte)((this.Pseudo_Kontrast + Math.Abs(Kontrast_min)) / 5);
+                        MyProfil.Picture.PseudoColor.Brightnes = (byte)(((this.Pseudo_Helligkeit) + Math.Abs(Helligkeit_min)) / Helligkeit_step);
+                        MyProfil.Picture.PseudoColor.Contrast = (byte)((this.Pseudo_Kontrast + Math.Abs(Kontrast_min)) / Kontrast_step);
                         #endregion
                         #region Kameratilung
                         MyProfil.KameraTeilung.KameraTeilung = (byte)this.KameraTeilung;
@@ -3814,14 +3803,14 @@ namespace Tellevio.Vision7
                         MyProfil.Cam2_Picture.Modus = (byte)this.Cam2_Modus;
                         MyProfil.Cam2_Picture.Stabilisator = (byte)this.Cam2_Bilstabilisator;
 
-                        MyProfil.Cam2_Picture.RealColor.Brightnes = (byte)(((this.Cam2_Helligkeit) + Math.Abs(Helligkeit_min)) / 10);
-                        MyProfil.Cam2_Picture.RealColor.Contrast = (byte)((this.Cam2_Kontrast + Math.Abs(Kontrast_min)) / 5);
+                        MyProfil.Cam2_Picture.RealColor.Brightnes = (byte)(((this.Cam2_Helligkeit) + Math.Abs(Helligkeit_min)) / Helligkeit_step);
+                        MyProfil.Cam2_Picture.RealColor.Contrast = (byte)((this.Cam2_Kontrast + Math.Abs(Kontrast_min)) / Kontrast_step);
 
-                        MyProfil.Cam2_Picture.Grayscale.Brightnes = (byte)(((this.Cam2_Graustufen_Helligkeit) + Math.Abs(Helligkeit_min)) / 10);
-                        MyProfil.Cam2_Picture.Grayscale.Contrast = (byte)((this.Cam2_Graustufen_Kontrast + Math.Abs(Kontrast_min)) / 5);
+                        MyProfil.Cam2_Picture.Grayscale.Brightnes = (byte)(((this.Cam2_Graustufen_Helligkeit) + Math.Abs(Helligkeit_min)) / Helligkeit_step);
+                        MyProfil.Cam2_Picture.Grayscale.Contrast = (byte)((this.Cam2_Graustufen_Kontrast + Math.Abs(Kontrast_min)) / Kontrast_step);
 
-                        MyProfil.Cam2_Picture.PseudoColor.Brightnes = (byte)(((this.Cam2_Pseudo_Helligkeit) + Math.Abs(Helligkeit_min)) / 10);
-                        MyProfil.Cam2_Picture.PseudoColor.Contrast = (byte)((this.Cam2_Pseudo_Kontrast + Math.Abs(Kontrast_min)) / 5);
+                        MyProfil.Cam2_Picture.PseudoColor.Brightnes = (byte)(((this.Cam2_Pseudo_Helligkeit) + Math.Abs(Helligkeit_min)) / Helligkeit_step);
+                        MyProfil.Cam2_Picture.PseudoColor.Contrast = (byte)((this.Cam2_Pseudo_Kontrast + Math.Abs(Kontrast_min)) / Kontrast_step);
                         #endregion
                     }
                 }
@@ -3885,7 +3874,7 @@ namespace Tellevio.Vision7
                     break;
                 case e_Menupos.Kontrast:
                     this.PB_OSD.Minimum = 0;
-                    this.PB_OSD.Maximum = (Math.Abs(Kontrast_min) + Kontrast_max) / 5;
+                    this.PB_OSD.Maximum = (Math.Abs(Kontrast_min) + Kontrast_max) / Kontrast_step;
                     if ((p_DeviceID > 1 && Grabber.is2PreviewSystem()) || Grabber.isMKIOnly())
                     {
                         switch (Cam2_Modus)
@@ -3917,11 +3906,11 @@ namespace Tellevio.Vision7
                         }
                     }
                     // Example: contrast -40 shows as (-40 + 125) / 5 = 17 on the 0..50 bar.
-                    return_Val = ((return_Val + Math.Abs(Kontrast_min)) / 5);
+                    return_Val = ((return_Val + Math.Abs(Kontrast_min)) / Kontrast_step);
                     break;
                 case e_Menupos.Helligkeit:
                     this.PB_OSD.Minimum = 0;
-                    this.PB_OSD.Maximum = (Math.Abs(Helligkeit_min) + Helligkeit_max) / 10;
+                    this.PB_OSD.Maximum = (Math.Abs(Helligkeit_min) + Helligkeit_max) / Helligkeit_step;
                     if ((p_DeviceID > 1 && Grabber.is2PreviewSystem()) || Grabber.isMKIOnly())
                     {
                         switch (Cam2_Modus)
@@ -3953,16 +3942,16 @@ namespace Tellevio.Vision7
                         }
                     }
                     // Example: brightness 120 shows as (120 + 250) / 10 = 37.
-                    return_Val = ((return_Val + Math.Abs(Helligkeit_min)) / 10);
+                    return_Val = ((return_Val + Math.Abs(Helligkeit_min)) / Helligkeit_step);
                     break;
                 case e_Menupos.Saettigung:
                     this.PB_OSD.Minimum = 0;
-                    this.PB_OSD.Maximum = 14;
+                    this.PB_OSD.Maximum = Saettigung_max;
                     return_Val = this.Saettigung;
                     break;
                 case e_Menupos.Farbverstaerkung:
                     this.PB_OSD.Minimum = 0;
-                    this.PB_OSD.Maximum = 14;
+                    this.PB_OSD.Maximum = Farbverstaerkung_max;
                     return_Val = this.Farbverstaerkung;
                     break;
                 case e_Menupos.Farbe:
@@ -3971,7 +3960,7 @@ namespace Tellevio.Vision7
                     break;
                 case e_Menupos.Schwelle:
                     this.PB_OSD.Minimum = 0;
-                    this.PB_OSD.Maximum = 117;
+                    this.PB_OSD.Maximum = Schwelle_OSD_max;
                     if ((p_DeviceID > 1 && Grabber.is2PreviewSystem()) || Grabber.isMKIOnly())
                     {
                         return_Val = Cam2_Schwelle;
@@ -3983,7 +3972,7 @@ namespace Tellevio.Vision7
                     break;
                 case e_Menupos.Steilheit:
                     this.PB_OSD.Minimum = 0;
-                    this.PB_OSD.Maximum = 35;
+                    this.PB_OSD.Maximum = Steilheit_max;
                     if ((p_DeviceID > 1 && Grabber.is2PreviewSystem()) || Grabber.isMKIOnly())
                     {
                         return_Val = Cam2_Steilheit;
@@ -3995,7 +3984,7 @@ namespace Tellevio.Vision7
                     break;
                 case e_Menupos.Belichtungszeit:
                     this.PB_OSD.Minimum = 0;
-                    this.PB_OSD.Maximum = 21;
+                    this.PB_OSD.Maximum = Belichtungszeit_max;
                     if ((p_DeviceID > 1 && Grabber.is2PreviewSystem()) || Grabber.isMKIOnly())
                     {
                         return_Val = Cam2_Belichtungszeit;
@@ -4007,7 +3996,7 @@ namespace Tellevio.Vision7
                     break;
                 case e_Menupos.Schaerfe:
                     this.PB_OSD.Minimum = 0;
-                    this.PB_OSD.Maximum = 15;
+                    this.PB_OSD.Maximum = Schaerfe_max;
                     return_Val = this.Schaerfe;
                     break;
                 case e_Menupos.Bildstabilisator:
@@ -4080,7 +4069,7 @@ namespace Tellevio.Vision7
             switch (ValueType)
             {
                 case ExpertControl.eValueType.VT_Helligkeit:
-                    change *= 10;
+                    change *= Helligkeit_step;
                     if ((p_DeviceID > 1 && Grabber.is2PreviewSystem()) || Grabber.isMKIOnly())
                     {
                         // With the strict comparisons, a step that lands exactly on a limit goes
@@ -4107,7 +4096,7 @@ namespace Tellevio.Vision7
                         }
                         Grabber.SendVideoCommand(Tellevio.Vision7Grabber.eVideoCommand.Helligkeit, Cam2_Helligkeit);
                         // Example: brightness 20 returns (20 + 250) / 10 = "27".
-                        return_val = ((Cam2_Helligkeit + Math.Abs(Helligkeit_min)) / 10).ToString();
+                        return_val = ((Cam2_Helligkeit + Math.Abs(Helligkeit_min)) / Helligkeit_step).ToString();
                     }
                     else
                     {
@@ -4131,11 +4120,11 @@ namespace Tellevio.Vision7
 
                         }
                         Grabber.SendVideoCommand(Tellevio.Vision7Grabber.eVideoCommand.Helligkeit, Helligkeit);
-                        return_val = ((Helligkeit + Math.Abs(Helligkeit_min)) / 10).ToString();
+                        return_val = ((Helligkeit + Math.Abs(Helligkeit_min)) / Helligkeit_step).ToString();
                     }
                     break;
                 case ExpertControl.eValueType.VT_Kontrast:
-                    change *= 5;
+                    change *= Kontrast_step;
                     if ((p_DeviceID > 1 && Grabber.is2PreviewSystem()) || Grabber.isMKIOnly())
                     {
                         if ((Cam2_Kontrast + change < Kontrast_max) && (Cam2_Kontrast + change > Kontrast_min))
@@ -4159,7 +4148,7 @@ namespace Tellevio.Vision7
                         }
                         Grabber.SendVideoCommand(Tellevio.Vision7Grabber.eVideoCommand.Kontrast, Cam2_Kontrast);
                         // Example: contrast -40 returns (-40 + 125) / 5 = "17".
-                        return_val = ((Cam2_Kontrast + Math.Abs(Kontrast_min)) / 5).ToString();
+                        return_val = ((Cam2_Kontrast + Math.Abs(Kontrast_min)) / Kontrast_step).ToString();
                     }
                     else
                     {
@@ -4182,11 +4171,11 @@ namespace Tellevio.Vision7
                             }
                         }
                         Grabber.SendVideoCommand(Tellevio.Vision7Grabber.eVideoCommand.Kontrast, Kontrast);
-                        return_val = ((Kontrast + Math.Abs(Kontrast_min)) / 5).ToString();
+                        return_val = ((Kontrast + Math.Abs(Kontrast_min)) / Kontrast_step).ToString();
                     }
                     break;
                 case ExpertControl.eValueType.VT_Kontrast_Farbe:
-                    change *= 5;
+                    change *= Kontrast_step;
                     if ((p_DeviceID > 1 && Grabber.is2PreviewSystem()) || Grabber.isMKIOnly())
                     {
                         if ((Cam2_Pseudo_Kontrast + change < Kontrast_max) && (Cam2_Pseudo_Kontrast + change > Kontrast_min))
@@ -4208,7 +4197,7 @@ namespace Tellevio.Vision7
                             }
                         }
                         Grabber.SendVideoCommand(Tellevio.Vision7Grabber.eVideoCommand.FK_Kontrast, Cam2_Pseudo_Kontrast);
-                        return_val = ((Cam2_Pseudo_Kontrast + Math.Abs(Kontrast_min)) / 5).ToString();
+                        return_val = ((Cam2_Pseudo_Kontrast + Math.Abs(Kontrast_min)) / Kontrast_step).ToString();
                     }
                     else
                     {
@@ -4232,11 +4221,11 @@ namespace Tellevio.Vision7
 
                         }
                         Grabber.SendVideoCommand(Tellevio.Vision7Grabber.eVideoCommand.FK_Kontrast, Pseudo_Kontrast);
-                        return_val = ((Pseudo_Kontrast + Math.Abs(Kontrast_min)) / 5).ToString();
+                        return_val = ((Pseudo_Kontrast + Math.Abs(Kontrast_min)) / Kontrast_step).ToString();
                     }
                     break;
                 case ExpertControl.eValueType.VT_Helligkeit_Farbe:
-                    change *= 10;
+                    change *= Helligkeit_step;
                     if ((p_DeviceID > 1 && Grabber.is2PreviewSystem()) || Grabber.isMKIOnly())
                     {
                         if ((Cam2_Pseudo_Helligkeit + change < Helligkeit_max) && (Cam2_Pseudo_Helligkeit + change > Helligkeit_min))
@@ -4258,7 +4247,7 @@ namespace Tellevio.Vision7
                             }
                         }
                         Grabber.SendVideoCommand(Tellevio.Vision7Grabber.eVideoCommand.FK_Helligkeit, Cam2_Pseudo_Helligkeit);
-                        return_val = ((Cam2_Pseudo_Helligkeit + Math.Abs(Helligkeit_min)) / 10).ToString();
+                        return_val = ((Cam2_Pseudo_Helligkeit + Math.Abs(Helligkeit_min)) / Helligkeit_step).ToString();
                     }
                     else
                     {
@@ -4281,7 +4270,7 @@ namespace Tellevio.Vision7
                             }
                         }
                         Grabber.SendVideoCommand(Tellevio.Vision7Grabber.eVideoCommand.FK_Helligkeit, Pseudo_Helligkeit);
-                        return_val = ((Pseudo_Helligkeit + Math.Abs(Helligkeit_min)) / 10).ToString();
+                        return_val = ((Pseudo_Helligkeit + Math.Abs(Helligkeit_min)) / Helligkeit_step).ToString();
                     }
                     break;
                 case ExpertControl.eValueType.VT_Schwelle:
@@ -4292,7 +4281,7 @@ namespace Tellevio.Vision7
                         // of 10 gives slider 61 and threshold 61 - 36 + 105 = 130. A result at 117
                         // or above sets 255, and a result at 0 or below sets 0.
                         m_Schwelle = ConvertSchwelleToSlider(Cam2_Schwelle);
-                        if ((m_Schwelle + change < 117) && (m_Schwelle + change > 0))
+                        if ((m_Schwelle + change < Schwelle_OSD_max) && (m_Schwelle + change > 0))
                         {
                             Cam2_Schwelle = ConvertSliderToSchwelle(m_Schwelle + change);
                         }
@@ -4316,7 +4305,7 @@ namespace Tellevio.Vision7
                     else
                     {
                         m_Schwelle1 = ConvertSchwelleToSlider(Schwelle);
-                        if ((m_Schwelle1 + change < 117) && (m_Schwelle1 + change > 0))
+                        if ((m_Schwelle1 + change < Schwelle_OSD_max) && (m_Schwelle1 + change > 0))
                         {
                             Schwelle = ConvertSliderToSchwelle(m_Schwelle1 + change);
                         }
@@ -4472,7 +4461,7 @@ namespace Tellevio.Vision7
                     return_val = Schaerfe.ToString();
                     break;
                 case ExpertControl.eValueType.VT_Farbsaettigung:
-                    if ((Saettigung + change < 14) && (Saettigung + change > 0))
+                    if ((Saettigung + change < Saettigung_max) && (Saettigung + change > 0))
                     {
                         Saettigung = Convert.ToByte(Saettigung + change);
                     }
@@ -4482,7 +4471,7 @@ namespace Tellevio.Vision7
                         {
                             if (change > 0)
                             {
-                                Saettigung = 14;
+                                Saettigung = Saettigung_max;
                             }
                             else
                             {
@@ -4494,7 +4483,7 @@ namespace Tellevio.Vision7
                     return_val = Saettigung.ToString();
                     break;
                 case ExpertControl.eValueType.VT_Farbverstaerkung:
-                    if ((Farbverstaerkung + change < 14) && (Farbverstaerkung + change > 0))
+                    if ((Farbverstaerkung + change < Farbverstaerkung_max) && (Farbverstaerkung + change > 0))
                     {
                         Farbverstaerkung = Convert.ToByte(Farbverstaerkung + change);
                     }
@@ -4504,7 +4493,7 @@ namespace Tellevio.Vision7
                         {
                             if (change > 0)
                             {
-                                Farbverstaerkung = 14;
+                                Farbverstaerkung = Farbverstaerkung_max;
                             }
                             else
                             {
