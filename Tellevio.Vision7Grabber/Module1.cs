@@ -35,7 +35,7 @@ internal unsafe partial class Module1
 	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern void cdv();
+	internal static extern void ThrowBadAlloc();
 
 	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -253,12 +253,12 @@ internal unsafe partial class Module1
 	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern _Lockit* cea(_Lockit* p0, int p1);
+	internal static extern _Lockit* LockitCtor(_Lockit* p0, int p1);
 
 	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern void ceb(_Lockit* p0);
+	internal static extern void LockitDtor(_Lockit* p0);
 
 	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -887,7 +887,7 @@ internal unsafe partial class Module1
 
 	internal static void StringDtor(v* a)
 	{
-		aws(a, true, 0U);
+		StringTidy(a, true, 0U);
 	}
 
 	internal static v* StringAssignOperator(v* a, sbyte* _Ptr)
@@ -897,7 +897,7 @@ internal unsafe partial class Module1
 
 	internal static v* StringAssign(v* a, sbyte* _Ptr)
 	{
-		return awr(a, _Ptr, CharLength(_Ptr));
+		return StringAssign(a, _Ptr, CharLength(_Ptr));
 	}
 
 	internal static w* AllocatorCtor(w* a)
@@ -934,7 +934,7 @@ internal unsafe partial class Module1
 	{
 		if (StringSize(_Right) < _Roff)
 		{
-			axj(a);
+			StringThrowOutOfRange(a);
 		}
 		uint num = StringSize(_Right) - _Roff;
 		if (_Count < num)
@@ -949,7 +949,7 @@ internal unsafe partial class Module1
 		else if (StringGrow(a, num, false))
 		{
 			CharCopy(StringPtr((ad*)a), StringPtrConst((ad*)_Right) + (int)_Roff, num);
-			awv(a, num);
+			StringEos(a, num);
 		}
 		return a;
 	}
@@ -957,13 +957,13 @@ internal unsafe partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static bool StringGrow(v* a, uint _Newsize, [MarshalAs(UnmanagedType.U1)] bool _Trim)
 	{
-		if (axg(a) < _Newsize)
+		if (StringMaxSize(a) < _Newsize)
 		{
-			axi(a);
+			StringThrowLengthError(a);
 		}
 		if ((uint)(*(int*)((long)a + 20L)) < _Newsize)
 		{
-			axh(a, _Newsize, (uint)(*(int*)((long)a + 16L)));
+			StringCopy(a, _Newsize, (uint)(*(int*)((long)a + 16L)));
 		}
 		else if (_Trim && _Newsize < 16U)
 		{
@@ -976,11 +976,11 @@ internal unsafe partial class Module1
 			{
 				num = (uint)(*(int*)((long)a + 16L));
 			}
-			aws(a, true, num);
+			StringTidy(a, true, num);
 		}
 		else if (_Newsize == 0U)
 		{
-			awv(a, 0U);
+			StringEos(a, 0U);
 		}
 		return 0U < _Newsize;
 	}
@@ -1027,9 +1027,9 @@ internal unsafe partial class Module1
 	{
 		if ((uint)(*(int*)((long)a + 16L)) < _Off)
 		{
-			axj(a);
+			StringThrowOutOfRange(a);
 		}
-		awv(a, _Off);
+		StringEos(a, _Off);
 		return a;
 	}
 
@@ -1037,19 +1037,19 @@ internal unsafe partial class Module1
 	{
 		if ((uint)(*(int*)((long)a + 16L)) < _Off)
 		{
-			axj(a);
+			StringThrowOutOfRange(a);
 		}
 		uint num;
 		if ((uint)(*(int*)((long)a + 16L) - (int)_Off) <= _Count)
 		{
-			awv(a, _Off);
+			StringEos(a, _Off);
 		}
 		else if (0U < _Count)
 		{
 			sbyte* ptr = StringPtr((ad*)a) + (int)_Off;
 			num = (uint)(*(int*)((long)a + 16L)) - _Count;
 			CharMove(ptr, ptr + (int)_Count, num - _Off);
-			awv(a, num);
+			StringEos(a, num);
 		}
 		return a;
 	}
@@ -1120,7 +1120,7 @@ internal unsafe partial class Module1
 		{
 			if (uint.MaxValue < _Count || (result = @new(_Count)) == null)
 			{
-				cdv();
+				ThrowBadAlloc();
 			}
 		}
 		return (sbyte*)result;
@@ -1138,7 +1138,7 @@ internal unsafe partial class Module1
 
 	internal static void AllocatorTraitsConstruct(w* _Al, sbyte** _Ptr, sbyte** _V0)
 	{
-		ayb(_Al, _Ptr, ForwardPtr(_V0));
+		AllocatorConstruct(_Al, _Ptr, ForwardPtr(_V0));
 	}
 
 	internal static void AllocatorDestroy(w* a, sbyte** _Ptr)
@@ -1277,26 +1277,26 @@ internal unsafe partial class Module1
 		switch (*(int*)((long)a + 25169112L))
 		{
 		case 0:
-			bal(a, DrawDevice.eTeilungsPos.Teilung_Voll);
+			DrawDeviceSetTeilungsPos(a, DrawDevice.eTeilungsPos.Teilung_Voll);
 			break;
 		case 1:
 			if (Camid == 1)
 			{
-				bal(a, DrawDevice.eTeilungsPos.Teilung_Rechts);
+				DrawDeviceSetTeilungsPos(a, DrawDevice.eTeilungsPos.Teilung_Rechts);
 			}
 			else
 			{
-				bal(a, DrawDevice.eTeilungsPos.Teilung_Links);
+				DrawDeviceSetTeilungsPos(a, DrawDevice.eTeilungsPos.Teilung_Links);
 			}
 			break;
 		case 2:
 			if (Camid == 1)
 			{
-				bal(a, DrawDevice.eTeilungsPos.Teilung_Unten);
+				DrawDeviceSetTeilungsPos(a, DrawDevice.eTeilungsPos.Teilung_Unten);
 			}
 			else
 			{
-				bal(a, DrawDevice.eTeilungsPos.Teilung_Oben);
+				DrawDeviceSetTeilungsPos(a, DrawDevice.eTeilungsPos.Teilung_Oben);
 			}
 			break;
 		case 3:
@@ -1305,41 +1305,41 @@ internal unsafe partial class Module1
 			case 0:
 				if (Camid == 1)
 				{
-					bal(a, DrawDevice.eTeilungsPos.Teilung_Haupt_LO);
+					DrawDeviceSetTeilungsPos(a, DrawDevice.eTeilungsPos.Teilung_Haupt_LO);
 				}
 				else
 				{
-					bal(a, DrawDevice.eTeilungsPos.Teilung_LO);
+					DrawDeviceSetTeilungsPos(a, DrawDevice.eTeilungsPos.Teilung_LO);
 				}
 				break;
 			case 1:
 				if (Camid == 1)
 				{
-					bal(a, DrawDevice.eTeilungsPos.Teilung_Haupt_LU);
+					DrawDeviceSetTeilungsPos(a, DrawDevice.eTeilungsPos.Teilung_Haupt_LU);
 				}
 				else
 				{
-					bal(a, DrawDevice.eTeilungsPos.Teilung_LU);
+					DrawDeviceSetTeilungsPos(a, DrawDevice.eTeilungsPos.Teilung_LU);
 				}
 				break;
 			case 2:
 				if (Camid == 1)
 				{
-					bal(a, DrawDevice.eTeilungsPos.Teilung_Haupt_RO);
+					DrawDeviceSetTeilungsPos(a, DrawDevice.eTeilungsPos.Teilung_Haupt_RO);
 				}
 				else
 				{
-					bal(a, DrawDevice.eTeilungsPos.Teilung_RO);
+					DrawDeviceSetTeilungsPos(a, DrawDevice.eTeilungsPos.Teilung_RO);
 				}
 				break;
 			case 3:
 				if (Camid == 1)
 				{
-					bal(a, DrawDevice.eTeilungsPos.Teilung_Haupt_RU);
+					DrawDeviceSetTeilungsPos(a, DrawDevice.eTeilungsPos.Teilung_Haupt_RU);
 				}
 				else
 				{
-					bal(a, DrawDevice.eTeilungsPos.Teilung_RU);
+					DrawDeviceSetTeilungsPos(a, DrawDevice.eTeilungsPos.Teilung_RU);
 				}
 				break;
 			}
@@ -1354,26 +1354,26 @@ internal unsafe partial class Module1
 		switch (*(int*)((long)a + 25169112L))
 		{
 		case 0:
-			bal(a, DrawDevice.eTeilungsPos.Teilung_Voll);
+			DrawDeviceSetTeilungsPos(a, DrawDevice.eTeilungsPos.Teilung_Voll);
 			break;
 		case 1:
 			if (Camid == 1)
 			{
-				bal(a, DrawDevice.eTeilungsPos.Teilung_Rechts);
+				DrawDeviceSetTeilungsPos(a, DrawDevice.eTeilungsPos.Teilung_Rechts);
 			}
 			else
 			{
-				bal(a, DrawDevice.eTeilungsPos.Teilung_Links);
+				DrawDeviceSetTeilungsPos(a, DrawDevice.eTeilungsPos.Teilung_Links);
 			}
 			break;
 		case 2:
 			if (Camid == 1)
 			{
-				bal(a, DrawDevice.eTeilungsPos.Teilung_Unten);
+				DrawDeviceSetTeilungsPos(a, DrawDevice.eTeilungsPos.Teilung_Unten);
 			}
 			else
 			{
-				bal(a, DrawDevice.eTeilungsPos.Teilung_Oben);
+				DrawDeviceSetTeilungsPos(a, DrawDevice.eTeilungsPos.Teilung_Oben);
 			}
 			break;
 		case 3:
@@ -1382,41 +1382,41 @@ internal unsafe partial class Module1
 			case 0:
 				if (Camid == 1)
 				{
-					bal(a, DrawDevice.eTeilungsPos.Teilung_Haupt_LO);
+					DrawDeviceSetTeilungsPos(a, DrawDevice.eTeilungsPos.Teilung_Haupt_LO);
 				}
 				else
 				{
-					bal(a, DrawDevice.eTeilungsPos.Teilung_LO);
+					DrawDeviceSetTeilungsPos(a, DrawDevice.eTeilungsPos.Teilung_LO);
 				}
 				break;
 			case 1:
 				if (Camid == 1)
 				{
-					bal(a, DrawDevice.eTeilungsPos.Teilung_Haupt_LU);
+					DrawDeviceSetTeilungsPos(a, DrawDevice.eTeilungsPos.Teilung_Haupt_LU);
 				}
 				else
 				{
-					bal(a, DrawDevice.eTeilungsPos.Teilung_LU);
+					DrawDeviceSetTeilungsPos(a, DrawDevice.eTeilungsPos.Teilung_LU);
 				}
 				break;
 			case 2:
 				if (Camid == 1)
 				{
-					bal(a, DrawDevice.eTeilungsPos.Teilung_Haupt_RO);
+					DrawDeviceSetTeilungsPos(a, DrawDevice.eTeilungsPos.Teilung_Haupt_RO);
 				}
 				else
 				{
-					bal(a, DrawDevice.eTeilungsPos.Teilung_RO);
+					DrawDeviceSetTeilungsPos(a, DrawDevice.eTeilungsPos.Teilung_RO);
 				}
 				break;
 			case 3:
 				if (Camid == 1)
 				{
-					bal(a, DrawDevice.eTeilungsPos.Teilung_Haupt_RU);
+					DrawDeviceSetTeilungsPos(a, DrawDevice.eTeilungsPos.Teilung_Haupt_RU);
 				}
 				else
 				{
-					bal(a, DrawDevice.eTeilungsPos.Teilung_RU);
+					DrawDeviceSetTeilungsPos(a, DrawDevice.eTeilungsPos.Teilung_RU);
 				}
 				break;
 			}
@@ -1446,26 +1446,26 @@ internal unsafe partial class Module1
 		switch (*(int*)((long)a + 25169112L))
 		{
 		case 0:
-			bal(a, DrawDevice.eTeilungsPos.Teilung_Voll);
+			DrawDeviceSetTeilungsPos(a, DrawDevice.eTeilungsPos.Teilung_Voll);
 			break;
 		case 1:
 			if (Camid == 1)
 			{
-				bal(a, DrawDevice.eTeilungsPos.Teilung_Rechts);
+				DrawDeviceSetTeilungsPos(a, DrawDevice.eTeilungsPos.Teilung_Rechts);
 			}
 			else
 			{
-				bal(a, DrawDevice.eTeilungsPos.Teilung_Links);
+				DrawDeviceSetTeilungsPos(a, DrawDevice.eTeilungsPos.Teilung_Links);
 			}
 			break;
 		case 2:
 			if (Camid == 1)
 			{
-				bal(a, DrawDevice.eTeilungsPos.Teilung_Unten);
+				DrawDeviceSetTeilungsPos(a, DrawDevice.eTeilungsPos.Teilung_Unten);
 			}
 			else
 			{
-				bal(a, DrawDevice.eTeilungsPos.Teilung_Oben);
+				DrawDeviceSetTeilungsPos(a, DrawDevice.eTeilungsPos.Teilung_Oben);
 			}
 			break;
 		case 3:
@@ -1474,41 +1474,41 @@ internal unsafe partial class Module1
 			case 0:
 				if (Camid == 1)
 				{
-					bal(a, DrawDevice.eTeilungsPos.Teilung_Haupt_LO);
+					DrawDeviceSetTeilungsPos(a, DrawDevice.eTeilungsPos.Teilung_Haupt_LO);
 				}
 				else
 				{
-					bal(a, DrawDevice.eTeilungsPos.Teilung_LO);
+					DrawDeviceSetTeilungsPos(a, DrawDevice.eTeilungsPos.Teilung_LO);
 				}
 				break;
 			case 1:
 				if (Camid == 1)
 				{
-					bal(a, DrawDevice.eTeilungsPos.Teilung_Haupt_LU);
+					DrawDeviceSetTeilungsPos(a, DrawDevice.eTeilungsPos.Teilung_Haupt_LU);
 				}
 				else
 				{
-					bal(a, DrawDevice.eTeilungsPos.Teilung_LU);
+					DrawDeviceSetTeilungsPos(a, DrawDevice.eTeilungsPos.Teilung_LU);
 				}
 				break;
 			case 2:
 				if (Camid == 1)
 				{
-					bal(a, DrawDevice.eTeilungsPos.Teilung_Haupt_RO);
+					DrawDeviceSetTeilungsPos(a, DrawDevice.eTeilungsPos.Teilung_Haupt_RO);
 				}
 				else
 				{
-					bal(a, DrawDevice.eTeilungsPos.Teilung_RO);
+					DrawDeviceSetTeilungsPos(a, DrawDevice.eTeilungsPos.Teilung_RO);
 				}
 				break;
 			case 3:
 				if (Camid == 1)
 				{
-					bal(a, DrawDevice.eTeilungsPos.Teilung_Haupt_RU);
+					DrawDeviceSetTeilungsPos(a, DrawDevice.eTeilungsPos.Teilung_Haupt_RU);
 				}
 				else
 				{
-					bal(a, DrawDevice.eTeilungsPos.Teilung_RU);
+					DrawDeviceSetTeilungsPos(a, DrawDevice.eTeilungsPos.Teilung_RU);
 				}
 				break;
 			}
@@ -1522,26 +1522,26 @@ internal unsafe partial class Module1
 		switch (*(int*)((long)a + 25169112L))
 		{
 		case 0:
-			bal(a, DrawDevice.eTeilungsPos.Teilung_Voll);
+			DrawDeviceSetTeilungsPos(a, DrawDevice.eTeilungsPos.Teilung_Voll);
 			break;
 		case 1:
 			if (Camid == 1)
 			{
-				bal(a, DrawDevice.eTeilungsPos.Teilung_Rechts);
+				DrawDeviceSetTeilungsPos(a, DrawDevice.eTeilungsPos.Teilung_Rechts);
 			}
 			else
 			{
-				bal(a, DrawDevice.eTeilungsPos.Teilung_Links);
+				DrawDeviceSetTeilungsPos(a, DrawDevice.eTeilungsPos.Teilung_Links);
 			}
 			break;
 		case 2:
 			if (Camid == 1)
 			{
-				bal(a, DrawDevice.eTeilungsPos.Teilung_Unten);
+				DrawDeviceSetTeilungsPos(a, DrawDevice.eTeilungsPos.Teilung_Unten);
 			}
 			else
 			{
-				bal(a, DrawDevice.eTeilungsPos.Teilung_Oben);
+				DrawDeviceSetTeilungsPos(a, DrawDevice.eTeilungsPos.Teilung_Oben);
 			}
 			break;
 		case 3:
@@ -1550,41 +1550,41 @@ internal unsafe partial class Module1
 			case 0:
 				if (Camid == 1)
 				{
-					bal(a, DrawDevice.eTeilungsPos.Teilung_Haupt_LO);
+					DrawDeviceSetTeilungsPos(a, DrawDevice.eTeilungsPos.Teilung_Haupt_LO);
 				}
 				else
 				{
-					bal(a, DrawDevice.eTeilungsPos.Teilung_LO);
+					DrawDeviceSetTeilungsPos(a, DrawDevice.eTeilungsPos.Teilung_LO);
 				}
 				break;
 			case 1:
 				if (Camid == 1)
 				{
-					bal(a, DrawDevice.eTeilungsPos.Teilung_Haupt_LU);
+					DrawDeviceSetTeilungsPos(a, DrawDevice.eTeilungsPos.Teilung_Haupt_LU);
 				}
 				else
 				{
-					bal(a, DrawDevice.eTeilungsPos.Teilung_LU);
+					DrawDeviceSetTeilungsPos(a, DrawDevice.eTeilungsPos.Teilung_LU);
 				}
 				break;
 			case 2:
 				if (Camid == 1)
 				{
-					bal(a, DrawDevice.eTeilungsPos.Teilung_Haupt_RO);
+					DrawDeviceSetTeilungsPos(a, DrawDevice.eTeilungsPos.Teilung_Haupt_RO);
 				}
 				else
 				{
-					bal(a, DrawDevice.eTeilungsPos.Teilung_RO);
+					DrawDeviceSetTeilungsPos(a, DrawDevice.eTeilungsPos.Teilung_RO);
 				}
 				break;
 			case 3:
 				if (Camid == 1)
 				{
-					bal(a, DrawDevice.eTeilungsPos.Teilung_Haupt_RU);
+					DrawDeviceSetTeilungsPos(a, DrawDevice.eTeilungsPos.Teilung_Haupt_RU);
 				}
 				else
 				{
-					bal(a, DrawDevice.eTeilungsPos.Teilung_RU);
+					DrawDeviceSetTeilungsPos(a, DrawDevice.eTeilungsPos.Teilung_RU);
 				}
 				break;
 			}
@@ -1955,7 +1955,7 @@ internal unsafe partial class Module1
 
 	internal static v* StringAssign(v* a, v* _Right)
 	{
-		return StringAssignRange(a, _Right, 0U, na);
+		return StringAssignRange(a, _Right, 0U, npos);
 	}
 
 	internal static void StringAllocHolderDtor(z* a, aa* A_0)
@@ -2000,13 +2000,13 @@ internal unsafe partial class Module1
 		baa(a);
 		*(int*)((long)a + 192L) = 0;
 		*(int*)((long)a + 196L) = 0;
-		bab((DXSurface**)((long)a + 176L));
-		bab((DXSurface**)((long)a + 180L));
-		bab((DXSurface**)((long)a + 184L));
-		bab((DXSurface**)((long)a + 188L));
-		bac((Dol_CCTV_Surface**)((long)a + 164L));
-		bad((Dol_CCTV**)((long)a + 160L));
-		bae((ID3D11Device**)((long)a + 168L));
+		SafeReleaseSurface((DXSurface**)((long)a + 176L));
+		SafeReleaseSurface((DXSurface**)((long)a + 180L));
+		SafeReleaseSurface((DXSurface**)((long)a + 184L));
+		SafeReleaseSurface((DXSurface**)((long)a + 188L));
+		SafeReleaseDolCctvSurface((Dol_CCTV_Surface**)((long)a + 164L));
+		SafeReleaseDolCctv((Dol_CCTV**)((long)a + 160L));
+		SafeReleaseD3D11Device((ID3D11Device**)((long)a + 168L));
 		SafeReleaseHelper((DXHelper**)((long)a + 172L));
 	}
 
@@ -2722,23 +2722,23 @@ internal unsafe partial class Module1
 		{
 			if (Camid == 2)
 			{
-				result = baz(a);
+				result = DrawDeviceDrawSecond(a);
 			}
 			else
 			{
-				result = baw(a);
+				result = DrawDeviceDrawFirst(a);
 			}
 		}
 		else
 		{
-			result = bbc(a, Camid);
+			result = DrawDeviceDrawTeilung(a, Camid);
 		}
 		return result;
 	}
 
 	internal static void DXSurface2DDtor(DXSurface2D* a)
 	{
-		bnw((DXSurface*)a);
+		DXSurfaceDtor((DXSurface*)a);
 	}
 
 	internal static void* VideoBufferLockDelete(VideoBufferLock* a, uint A_0)
@@ -2795,7 +2795,7 @@ internal unsafe partial class Module1
 
 	internal static void* DXSurfaceDelete(DXSurface* a, uint A_0)
 	{
-		bnw(a);
+		DXSurfaceDtor(a);
 		if ((A_0 & 1U) != 0U)
 		{
 			delete((void*)a);
@@ -2837,7 +2837,7 @@ internal unsafe partial class Module1
 
 	internal static void* DXHelperDelete(DXHelper* a, uint A_0)
 	{
-		bob(a);
+		DXHelperDtor(a);
 		if ((A_0 & 1U) != 0U)
 		{
 			delete((void*)a);
@@ -2939,30 +2939,30 @@ internal unsafe partial class Module1
 			{
 				if (eCamCommand == Tellevio.Vision7Grabber.eCamCommand.CC_Zoom_In)
 				{
-					num = bpz(a);
+					num = PreviewZoomIn(a);
 				}
 				else if (eCamCommand == Tellevio.Vision7Grabber.eCamCommand.CC_Zoom_Out)
 				{
-					bqa(a);
+					PreviewZoomOut(a);
 				}
 				else if (eCamCommand == Tellevio.Vision7Grabber.eCamCommand.CC_AutoFocus)
 				{
 					if (value == 0)
 					{
-						bqb(a, 0);
+						PreviewSetAutoFocus(a, 0);
 					}
 					else
 					{
-						bqb(a, 1);
+						PreviewSetAutoFocus(a, 1);
 					}
 				}
 				else if (eCamCommand == Tellevio.Vision7Grabber.eCamCommand.CC_AutoFocus_Off)
 				{
-					bqb(a, 0);
+					PreviewSetAutoFocus(a, 0);
 				}
 				else if (eCamCommand == Tellevio.Vision7Grabber.eCamCommand.CC_AutoFocus_On)
 				{
-					bqb(a, 1);
+					PreviewSetAutoFocus(a, 1);
 				}
 			}
 			else if (num2 == 4U)
@@ -3040,7 +3040,7 @@ internal unsafe partial class Module1
 	{
 		if (a != _Right)
 		{
-			bqm((bq*)a);
+			FunctionTidy((bq*)a);
 			bql((bq*)a, (bq*)_Right);
 		}
 		return a;
@@ -3048,7 +3048,7 @@ internal unsafe partial class Module1
 
 	internal static void FunctionDtor(bq* a)
 	{
-		bqm(a);
+		FunctionTidy(a);
 	}
 
 	internal static void FunctionReset(bq* a)
@@ -3405,7 +3405,7 @@ internal unsafe partial class Module1
 	internal static void AtlThrowLastWin32()
 	{
 		uint lastError = GetLastError();
-		btj(HRESULT_FROM_WIN32(lastError));
+		AtlThrow(HRESULT_FROM_WIN32(lastError));
 	}
 
 	internal static int CriticalSectionTerm(CComCriticalSection* a)
@@ -3439,7 +3439,7 @@ internal unsafe partial class Module1
 		*(int*)a = (int)BstrCopy(src);
 		if (!BstrIsNull(src) && BstrIsNull(a))
 		{
-			btj(-2147024882);
+			AtlThrow(-2147024882);
 		}
 		return a;
 	}
@@ -3488,7 +3488,7 @@ internal unsafe partial class Module1
 		{
 			*(short*)a = 10;
 			*(int*)((long)a + 8L) = num;
-			btj(num);
+			AtlThrow(num);
 		}
 	}
 
@@ -3567,7 +3567,7 @@ internal unsafe partial class Module1
 
 	internal static void WStringDtor(go* a)
 	{
-		bwa(a, true, 0U);
+		WStringTidy(a, true, 0U);
 	}
 
 	internal static char* WStringCStr(go* a)
@@ -3594,7 +3594,7 @@ internal unsafe partial class Module1
 
 	internal static go* WStringAssign(go* a, char* _Ptr)
 	{
-		return bvz(a, _Ptr, WCharLength(_Ptr));
+		return WStringAssign(a, _Ptr, WCharLength(_Ptr));
 	}
 
 	internal static gq* WAllocatorCtor(gq* a)
@@ -3686,7 +3686,7 @@ internal unsafe partial class Module1
 	{
 		if (WStringSize(_Right) < _Roff)
 		{
-			bwu(a);
+			WStringThrowOutOfRange(a);
 		}
 		uint num = WStringSize(_Right) - _Roff;
 		if (_Count < num)
@@ -3701,7 +3701,7 @@ internal unsafe partial class Module1
 		else if (WStringGrow(a, num, false))
 		{
 			WCharCopy(WStringPtrConst((gs*)a), (char*)((long)WStringPtr((gs*)_Right) + (long)((ulong)_Roff * 2UL)), num);
-			bwg(a, num);
+			WStringEos(a, num);
 		}
 		return a;
 	}
@@ -3709,13 +3709,13 @@ internal unsafe partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static bool WStringGrow(go* a, uint _Newsize, [MarshalAs(UnmanagedType.U1)] bool _Trim)
 	{
-		if (bwr(a) < _Newsize)
+		if (WStringMaxSize(a) < _Newsize)
 		{
-			bwt(a);
+			WStringThrowLengthError(a);
 		}
 		if ((uint)(*(int*)((long)a + 20L)) < _Newsize)
 		{
-			bws(a, _Newsize, (uint)(*(int*)((long)a + 16L)));
+			WStringCopy(a, _Newsize, (uint)(*(int*)((long)a + 16L)));
 		}
 		else if (_Trim && _Newsize < 8U)
 		{
@@ -3728,11 +3728,11 @@ internal unsafe partial class Module1
 			{
 				num = (uint)(*(int*)((long)a + 16L));
 			}
-			bwa(a, true, num);
+			WStringTidy(a, true, num);
 		}
 		else if (_Newsize == 0U)
 		{
-			bwg(a, 0U);
+			WStringEos(a, 0U);
 		}
 		return 0U < _Newsize;
 	}
@@ -3772,9 +3772,9 @@ internal unsafe partial class Module1
 	{
 		if ((uint)(*(int*)((long)a + 16L)) < _Off)
 		{
-			bwu(a);
+			WStringThrowOutOfRange(a);
 		}
-		bwg(a, _Off);
+		WStringEos(a, _Off);
 		return a;
 	}
 
@@ -3782,19 +3782,19 @@ internal unsafe partial class Module1
 	{
 		if ((uint)(*(int*)((long)a + 16L)) < _Off)
 		{
-			bwu(a);
+			WStringThrowOutOfRange(a);
 		}
 		uint num;
 		if ((uint)(*(int*)((long)a + 16L) - (int)_Off) <= _Count)
 		{
-			bwg(a, _Off);
+			WStringEos(a, _Off);
 		}
 		else if (0U < _Count)
 		{
 			char* ptr = WStringPtrConst((gs*)a) + (int)_Off;
 			num = (uint)(*(int*)((long)a + 16L)) - _Count;
 			WCharMove(ptr, ptr + (int)_Count, num - _Off);
-			bwg(a, num);
+			WStringEos(a, num);
 		}
 		return a;
 	}
@@ -3851,15 +3851,15 @@ internal unsafe partial class Module1
 	{
 		if (ppBuff == null)
 		{
-			btj(-2147024809);
+			AtlThrow(-2147024809);
 		}
 		if (nLength < 0)
 		{
-			btj(-2147024809);
+			AtlThrow(-2147024809);
 		}
 		if (pszFixedBuffer == null)
 		{
-			btj(-2147024809);
+			AtlThrow(-2147024809);
 		}
 		if (*(int*)ppBuff != (int)pszFixedBuffer)
 		{
@@ -3868,7 +3868,7 @@ internal unsafe partial class Module1
 				sbyte* ptr = (sbyte*)_recalloc((void*)(*(int*)ppBuff), (uint)nLength, 1U);
 				if (ptr == null)
 				{
-					btj(-2147024882);
+					AtlThrow(-2147024882);
 				}
 				*(int*)ppBuff = (int)ptr;
 			}
@@ -3888,7 +3888,7 @@ internal unsafe partial class Module1
 		}
 		if (*(int*)ppBuff == 0)
 		{
-			btj(-2147024882);
+			AtlThrow(-2147024882);
 		}
 	}
 
@@ -3906,7 +3906,7 @@ internal unsafe partial class Module1
 		}
 		if (2147483647U < _Count || (result = @new(_Count * 2U)) == null)
 		{
-			cdv();
+			ThrowBadAlloc();
 		}
 		return (char*)result;
 	}
@@ -3923,7 +3923,7 @@ internal unsafe partial class Module1
 
 	internal static void WAllocatorTraitsConstruct(gq* _Al, char** _Ptr, char** _V0)
 	{
-		bxk(_Al, _Ptr, ForwardCharPtr(_V0));
+		WAllocatorConstruct(_Al, _Ptr, ForwardCharPtr(_V0));
 	}
 
 	internal static void WAllocatorDestroy(gq* a, char** _Ptr)
@@ -4080,12 +4080,12 @@ internal unsafe partial class Module1
 
 	internal static int VideoControlProcessFirst(Tellevio.Vision7Grabber.VideoControl* a, IMFMediaBuffer* pBuffer)
 	{
-		return bau((DrawDevice*)(*(int*)((long)a + 4L)), 1, pBuffer);
+		return DrawDeviceProcessFrame((DrawDevice*)(*(int*)((long)a + 4L)), 1, pBuffer);
 	}
 
 	internal static int VideoControlProcessSecond(Tellevio.Vision7Grabber.VideoControl* a, IMFMediaBuffer* pBuffer)
 	{
-		return bau((DrawDevice*)(*(int*)((long)a + 4L)), 2, pBuffer);
+		return DrawDeviceProcessFrame((DrawDevice*)(*(int*)((long)a + 4L)), 2, pBuffer);
 	}
 
 	internal static IntPtr VideoControlStart(Tellevio.Vision7Grabber.VideoControl* a, Tellevio.Vision7Grabber.sDevice Device_1, Tellevio.Vision7Grabber.sSubtype Device_Subtype_1, Tellevio.Vision7Grabber.sDevice Device_2, Tellevio.Vision7Grabber.sSubtype Device_Subtype_2)
@@ -4103,13 +4103,13 @@ internal unsafe partial class Module1
 			}
 			VideoControlCreateDrawDevice(a, Device_Subtype_1, Device_Subtype_2);
 			int num = 0;
-			num = byi(a, Device_1, Device_Subtype_1, FrameRateMax);
+			num = VideoControlStartFirst(a, Device_1, Device_Subtype_1, FrameRateMax);
 			if (num >= 0)
 			{
 				*(int*)((long)a + 20L) = (int)Device_1.type;
 				if (Device_2 != null && (object)Device_1 != (object)Device_2)
 				{
-					num = byj(a, Device_2, Device_Subtype_2, FrameRateMax);
+					num = VideoControlStartSecond(a, Device_2, Device_Subtype_2, FrameRateMax);
 					if (num >= 0)
 					{
 						*(int*)((long)a + 24L) = (int)Device_2.type;
@@ -4622,7 +4622,7 @@ internal unsafe partial class Module1
 		}
 		if (214748364U < _Count || (result = @new(_Count * 20U)) == null)
 		{
-			cdv();
+			ThrowBadAlloc();
 		}
 		return (lj*)result;
 	}
