@@ -405,7 +405,7 @@ internal unsafe partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static bool CamControlCheckConnection(Tellevio.Vision7Grabber.CamControl* a)
 	{
-		if (GetSerialPortRoot((p*)((long)a + 4L)).IsOpen)
+		if (GetSerialPortRoot((SerialPortRoot*)((long)a + 4L)).IsOpen)
 		{
 			CamControlSend(a, new List<byte>(), 10);
 			return string.Compare(CamControlSend(a, new List<byte>
@@ -422,18 +422,18 @@ internal unsafe partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static bool CamControlOpenPort(Tellevio.Vision7Grabber.CamControl* a)
 	{
-		SetSerialPortRoot((p*)((long)a + 4L), new SerialPort());
+		SetSerialPortRoot((SerialPortRoot*)((long)a + 4L), new SerialPort());
 		bool result;
 		try
 		{
-			GetSerialPortRoot((p*)((long)a + 4L)).PortName = GetStringRoot((o*)a);
-			GetSerialPortRoot((p*)((long)a + 4L)).BaudRate = 9600;
-			GetSerialPortRoot((p*)((long)a + 4L)).ReadTimeout = 1000;
-			if (!GetSerialPortRoot((p*)((long)a + 4L)).IsOpen)
+			GetSerialPortRoot((SerialPortRoot*)((long)a + 4L)).PortName = GetStringRoot((StringRoot*)a);
+			GetSerialPortRoot((SerialPortRoot*)((long)a + 4L)).BaudRate = 9600;
+			GetSerialPortRoot((SerialPortRoot*)((long)a + 4L)).ReadTimeout = 1000;
+			if (!GetSerialPortRoot((SerialPortRoot*)((long)a + 4L)).IsOpen)
 			{
-				GetSerialPortRoot((p*)((long)a + 4L)).Open();
+				GetSerialPortRoot((SerialPortRoot*)((long)a + 4L)).Open();
 			}
-			result = GetSerialPortRoot((p*)((long)a + 4L)).IsOpen;
+			result = GetSerialPortRoot((SerialPortRoot*)((long)a + 4L)).IsOpen;
 		}
 		catch (Exception)
 		{
@@ -444,7 +444,7 @@ internal unsafe partial class Module1
 
 	internal static void CamControlClosePort(Tellevio.Vision7Grabber.CamControl* a)
 	{
-		GetSerialPortRoot((p*)((long)a + 4L)).Close();
+		GetSerialPortRoot((SerialPortRoot*)((long)a + 4L)).Close();
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
@@ -467,7 +467,7 @@ internal unsafe partial class Module1
 				text = managementObject["PNPDeviceID"].ToString();
 				if (text.Contains("USB\\VID_04B4&PID_00F9&MI_02"))
 				{
-					SetStringRoot((o*)a, managementObject["DeviceID"].ToString());
+					SetStringRoot((StringRoot*)a, managementObject["DeviceID"].ToString());
 					return true;
 				}
 			}
@@ -500,7 +500,7 @@ internal unsafe partial class Module1
 		byte[] array2 = null;
 		try
 		{
-			if (GetSerialPortRoot((p*)((long)a + 4L)).IsOpen)
+			if (GetSerialPortRoot((SerialPortRoot*)((long)a + 4L)).IsOpen)
 			{
 				string text2 = "";
 				array = new byte[Command.Count];
@@ -510,16 +510,16 @@ internal unsafe partial class Module1
 					byte b = Command[i];
 					text2 += b.ToString("X2");
 				}
-				GetSerialPortRoot((p*)((long)a + 4L)).Write(array, 0, array.Length);
+				GetSerialPortRoot((SerialPortRoot*)((long)a + 4L)).Write(array, 0, array.Length);
 				if (Receive_Message_Length > 0)
 				{
 					Sleep(50U);
-					if (GetSerialPortRoot((p*)((long)a + 4L)).BytesToRead > 0)
+					if (GetSerialPortRoot((SerialPortRoot*)((long)a + 4L)).BytesToRead > 0)
 					{
 						text = "";
-						int bytesToRead = GetSerialPortRoot((p*)((long)a + 4L)).BytesToRead;
+						int bytesToRead = GetSerialPortRoot((SerialPortRoot*)((long)a + 4L)).BytesToRead;
 						array2 = new byte[bytesToRead + 10];
-						GetSerialPortRoot((p*)((long)a + 4L)).Read(array2, 0, bytesToRead);
+						GetSerialPortRoot((SerialPortRoot*)((long)a + 4L)).Read(array2, 0, bytesToRead);
 						for (int j = 0; j < bytesToRead; j++)
 						{
 							byte b2 = array2[j];
@@ -713,7 +713,7 @@ internal unsafe partial class Module1
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal static o* SetStringRoot(o* a, string t)
+	internal static StringRoot* SetStringRoot(StringRoot* a, string t)
 	{
 		IntPtr value = new IntPtr(*(int*)a);
 		GCHandle gchandle = (GCHandle)value;
@@ -722,7 +722,7 @@ internal unsafe partial class Module1
 	}
 
 	[SecuritySafeCritical]
-	internal static string GetStringRoot(o* a)
+	internal static string GetStringRoot(StringRoot* a)
 	{
 		IntPtr value = new IntPtr(*(int*)a);
 		GCHandle gchandle = (GCHandle)value;
@@ -731,7 +731,7 @@ internal unsafe partial class Module1
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal static p* SetSerialPortRoot(p* a, SerialPort t)
+	internal static SerialPortRoot* SetSerialPortRoot(SerialPortRoot* a, SerialPort t)
 	{
 		IntPtr value = new IntPtr(*(int*)a);
 		GCHandle gchandle = (GCHandle)value;
@@ -740,7 +740,7 @@ internal unsafe partial class Module1
 	}
 
 	[SecuritySafeCritical]
-	internal static SerialPort GetSerialPortRoot(p* a)
+	internal static SerialPort GetSerialPortRoot(SerialPortRoot* a)
 	{
 		IntPtr value = new IntPtr(*(int*)a);
 		GCHandle gchandle = (GCHandle)value;
@@ -885,27 +885,27 @@ internal unsafe partial class Module1
 		DrawDeviceUpdateZoomRect(a);
 	}
 
-	internal static void StringDtor(v* a)
+	internal static void StringDtor(StdString* a)
 	{
 		StringTidy(a, true, 0U);
 	}
 
-	internal static v* StringAssignOperator(v* a, sbyte* _Ptr)
+	internal static StdString* StringAssignOperator(StdString* a, sbyte* _Ptr)
 	{
 		return StringAssign(a, _Ptr);
 	}
 
-	internal static v* StringAssign(v* a, sbyte* _Ptr)
+	internal static StdString* StringAssign(StdString* a, sbyte* _Ptr)
 	{
 		return StringAssign(a, _Ptr, CharLength(_Ptr));
 	}
 
-	internal static w* AllocatorCtor(w* a)
+	internal static CharAllocator* AllocatorCtor(CharAllocator* a)
 	{
 		return a;
 	}
 
-	internal static z* StringValCtor(z* a, w* A_0)
+	internal static z* StringValCtor(z* a, CharAllocator* A_0)
 	{
 		StringValInit((ad*)a);
 		return a;
@@ -920,7 +920,7 @@ internal unsafe partial class Module1
 
 	internal static void StringAllocDeallocate(aa* a, sbyte* _Ptr, uint _Count)
 	{
-		AllocatorDeallocate((w*)a, _Ptr, _Count);
+		AllocatorDeallocate((CharAllocator*)a, _Ptr, _Count);
 	}
 
 	internal static ad* StringValInit(ad* a)
@@ -930,7 +930,7 @@ internal unsafe partial class Module1
 		return a;
 	}
 
-	internal static v* StringAssignRange(v* a, v* _Right, uint _Roff, uint _Count)
+	internal static StdString* StringAssignRange(StdString* a, StdString* _Right, uint _Roff, uint _Count)
 	{
 		if (StringSize(_Right) < _Roff)
 		{
@@ -955,7 +955,7 @@ internal unsafe partial class Module1
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static bool StringGrow(v* a, uint _Newsize, [MarshalAs(UnmanagedType.U1)] bool _Trim)
+	internal static bool StringGrow(StdString* a, uint _Newsize, [MarshalAs(UnmanagedType.U1)] bool _Trim)
 	{
 		if (StringMaxSize(a) < _Newsize)
 		{
@@ -986,7 +986,7 @@ internal unsafe partial class Module1
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static bool StringInside(v* a, sbyte* _Ptr)
+	internal static bool StringInside(StdString* a, sbyte* _Ptr)
 	{
 		if (_Ptr != null)
 		{
@@ -998,14 +998,14 @@ internal unsafe partial class Module1
 		return false;
 	}
 
-	internal static void AllocatorDeallocate(w* a, sbyte* _Ptr, uint __unnamed001)
+	internal static void AllocatorDeallocate(CharAllocator* a, sbyte* _Ptr, uint __unnamed001)
 	{
 		delete((void*)_Ptr);
 	}
 
 	internal static aa* StringAllocCtor(aa* a)
 	{
-		AllocatorCtor((w*)a);
+		AllocatorCtor((CharAllocator*)a);
 		return a;
 	}
 
@@ -1023,7 +1023,7 @@ internal unsafe partial class Module1
 		return result;
 	}
 
-	internal static v* StringErase(v* a, uint _Off)
+	internal static StdString* StringErase(StdString* a, uint _Off)
 	{
 		if ((uint)(*(int*)((long)a + 16L)) < _Off)
 		{
@@ -1033,7 +1033,7 @@ internal unsafe partial class Module1
 		return a;
 	}
 
-	internal static v* StringErase(v* a, uint _Off, uint _Count)
+	internal static StdString* StringErase(StdString* a, uint _Off, uint _Count)
 	{
 		if ((uint)(*(int*)((long)a + 16L)) < _Off)
 		{
@@ -1054,7 +1054,7 @@ internal unsafe partial class Module1
 		return a;
 	}
 
-	internal static uint StringSize(v* a)
+	internal static uint StringSize(StdString* a)
 	{
 		return (uint)(*(int*)((long)a + 16L));
 	}
@@ -1075,32 +1075,32 @@ internal unsafe partial class Module1
 
 	internal static sbyte* StringAllocAllocate(aa* a, uint _Count)
 	{
-		return AllocatorAllocate((w*)a, _Count);
+		return AllocatorAllocate((CharAllocator*)a, _Count);
 	}
 
 	internal static uint StringAllocMaxSize(aa* a)
 	{
-		return AllocatorTraitsMaxSize((w*)a);
+		return AllocatorTraitsMaxSize((CharAllocator*)a);
 	}
 
-	internal static sbyte* AllocatorAllocate(w* a, uint _Count)
+	internal static sbyte* AllocatorAllocate(CharAllocator* a, uint _Count)
 	{
 		return AllocateBytes(_Count, null);
 	}
 
-	internal static uint AllocatorTraitsMaxSize(w* _Al)
+	internal static uint AllocatorTraitsMaxSize(CharAllocator* _Al)
 	{
 		return AllocatorMaxSize(_Al);
 	}
 
-	internal static uint AllocatorMaxSize(w* a)
+	internal static uint AllocatorMaxSize(CharAllocator* a)
 	{
 		return uint.MaxValue;
 	}
 
 	internal static void StringAllocDestroy(aa* a, sbyte** _Ptr)
 	{
-		AllocatorTraitsDestroy((w*)a, _Ptr);
+		AllocatorTraitsDestroy((CharAllocator*)a, _Ptr);
 	}
 
 	internal static sbyte* PointerOf(sbyte* _Val)
@@ -1110,7 +1110,7 @@ internal unsafe partial class Module1
 
 	internal static void StringAllocConstruct(aa* a, sbyte** _Ptr, sbyte** _V0)
 	{
-		AllocatorTraitsConstruct((w*)a, _Ptr, ForwardPtr(_V0));
+		AllocatorTraitsConstruct((CharAllocator*)a, _Ptr, ForwardPtr(_V0));
 	}
 
 	internal static sbyte* AllocateBytes(uint _Count, sbyte* __unnamed001)
@@ -1126,7 +1126,7 @@ internal unsafe partial class Module1
 		return (sbyte*)result;
 	}
 
-	internal static void AllocatorTraitsDestroy(w* _Al, sbyte** _Ptr)
+	internal static void AllocatorTraitsDestroy(CharAllocator* _Al, sbyte** _Ptr)
 	{
 		AllocatorDestroy(_Al, _Ptr);
 	}
@@ -1136,12 +1136,12 @@ internal unsafe partial class Module1
 		return _Arg;
 	}
 
-	internal static void AllocatorTraitsConstruct(w* _Al, sbyte** _Ptr, sbyte** _V0)
+	internal static void AllocatorTraitsConstruct(CharAllocator* _Al, sbyte** _Ptr, sbyte** _V0)
 	{
 		AllocatorConstruct(_Al, _Ptr, ForwardPtr(_V0));
 	}
 
-	internal static void AllocatorDestroy(w* a, sbyte** _Ptr)
+	internal static void AllocatorDestroy(CharAllocator* a, sbyte** _Ptr)
 	{
 	}
 
@@ -1953,7 +1953,7 @@ internal unsafe partial class Module1
 		*(int*)((long)a + 496L) = *(int*)((long)a + 528L) - num3;
 	}
 
-	internal static v* StringAssign(v* a, v* _Right)
+	internal static StdString* StringAssign(StdString* a, StdString* _Right)
 	{
 		return StringAssignRange(a, _Right, 0U, npos);
 	}
@@ -1969,13 +1969,13 @@ internal unsafe partial class Module1
 	}
 
 	[SpecialName]
-	internal static w* AllocatorCopy(w* a, w* A_0)
+	internal static CharAllocator* AllocatorCopy(CharAllocator* a, CharAllocator* A_0)
 	{
 		return a;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static bool AllocatorsEqual(w* A_0, w* A_1)
+	internal static bool AllocatorsEqual(CharAllocator* A_0, CharAllocator* A_1)
 	{
 		return true;
 	}
@@ -2751,7 +2751,7 @@ internal unsafe partial class Module1
 		return a;
 	}
 
-	internal static sbyte* StringCStr(v* a)
+	internal static sbyte* StringCStr(StdString* a)
 	{
 		return StringPtrConst((ad*)a);
 	}
@@ -3565,12 +3565,12 @@ internal unsafe partial class Module1
 		return a;
 	}
 
-	internal static void WStringDtor(go* a)
+	internal static void WStringDtor(StdWString* a)
 	{
 		WStringTidy(a, true, 0U);
 	}
 
-	internal static char* WStringCStr(go* a)
+	internal static char* WStringCStr(StdWString* a)
 	{
 		return WStringPtr((gs*)a);
 	}
@@ -3592,17 +3592,17 @@ internal unsafe partial class Module1
 		return (sbyte*)(*(int*)a);
 	}
 
-	internal static go* WStringAssign(go* a, char* _Ptr)
+	internal static StdWString* WStringAssign(StdWString* a, char* _Ptr)
 	{
 		return WStringAssign(a, _Ptr, WCharLength(_Ptr));
 	}
 
-	internal static gq* WAllocatorCtor(gq* a)
+	internal static WCharAllocator* WAllocatorCtor(WCharAllocator* a)
 	{
 		return a;
 	}
 
-	internal static gr* WStringValCtor(gr* a, gq* A_0)
+	internal static gr* WStringValCtor(gr* a, WCharAllocator* A_0)
 	{
 		WStringValInit((gs*)a);
 		return a;
@@ -3646,13 +3646,13 @@ internal unsafe partial class Module1
 	}
 
 	[SpecialName]
-	internal static aa* StringAllocCopy(aa* a, w* _Right)
+	internal static aa* StringAllocCopy(aa* a, CharAllocator* _Right)
 	{
-		AllocatorCopy((w*)a, _Right);
+		AllocatorCopy((CharAllocator*)a, _Right);
 		return a;
 	}
 
-	internal static w* AllocatorSelect(w* a, w* _Al)
+	internal static CharAllocator* AllocatorSelect(CharAllocator* a, CharAllocator* _Al)
 	{
 		AllocatorCopyTo(_Al, a);
 		return a;
@@ -3666,7 +3666,7 @@ internal unsafe partial class Module1
 
 	internal static void WStringAllocDeallocate(gt* a, char* _Ptr, uint _Count)
 	{
-		WAllocatorDeallocate((gq*)a, _Ptr, _Count);
+		WAllocatorDeallocate((WCharAllocator*)a, _Ptr, _Count);
 	}
 
 	internal static gs* WStringValInit(gs* a)
@@ -3676,13 +3676,13 @@ internal unsafe partial class Module1
 		return a;
 	}
 
-	internal static w* AllocatorCopyTo(w* a, w* b)
+	internal static CharAllocator* AllocatorCopyTo(CharAllocator* a, CharAllocator* b)
 	{
 		AllocatorCopy(b, a);
 		return b;
 	}
 
-	internal static go* WStringAssignRange(go* a, go* _Right, uint _Roff, uint _Count)
+	internal static StdWString* WStringAssignRange(StdWString* a, StdWString* _Right, uint _Roff, uint _Count)
 	{
 		if (WStringSize(_Right) < _Roff)
 		{
@@ -3707,7 +3707,7 @@ internal unsafe partial class Module1
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static bool WStringGrow(go* a, uint _Newsize, [MarshalAs(UnmanagedType.U1)] bool _Trim)
+	internal static bool WStringGrow(StdWString* a, uint _Newsize, [MarshalAs(UnmanagedType.U1)] bool _Trim)
 	{
 		if (WStringMaxSize(a) < _Newsize)
 		{
@@ -3738,19 +3738,19 @@ internal unsafe partial class Module1
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static bool WStringInside(go* a, char* _Ptr)
+	internal static bool WStringInside(StdWString* a, char* _Ptr)
 	{
 		return _Ptr != null && (ulong)((long)_Ptr) >= (ulong)((long)WStringPtrConst((gs*)a)) && (ulong)((long)_Ptr) < (ulong)((long)WStringPtrConst((gs*)a) + (long)(*(int*)((long)a + 16L) * 2));
 	}
 
-	internal static void WAllocatorDeallocate(gq* a, char* _Ptr, uint __unnamed001)
+	internal static void WAllocatorDeallocate(WCharAllocator* a, char* _Ptr, uint __unnamed001)
 	{
 		delete((void*)_Ptr);
 	}
 
 	internal static gt* WStringAllocCtor(gt* a)
 	{
-		WAllocatorCtor((gq*)a);
+		WAllocatorCtor((WCharAllocator*)a);
 		return a;
 	}
 
@@ -3768,7 +3768,7 @@ internal unsafe partial class Module1
 		return result;
 	}
 
-	internal static go* WStringErase(go* a, uint _Off)
+	internal static StdWString* WStringErase(StdWString* a, uint _Off)
 	{
 		if ((uint)(*(int*)((long)a + 16L)) < _Off)
 		{
@@ -3778,7 +3778,7 @@ internal unsafe partial class Module1
 		return a;
 	}
 
-	internal static go* WStringErase(go* a, uint _Off, uint _Count)
+	internal static StdWString* WStringErase(StdWString* a, uint _Off, uint _Count)
 	{
 		if ((uint)(*(int*)((long)a + 16L)) < _Off)
 		{
@@ -3799,32 +3799,32 @@ internal unsafe partial class Module1
 		return a;
 	}
 
-	internal static uint WStringSize(go* a)
+	internal static uint WStringSize(StdWString* a)
 	{
 		return (uint)(*(int*)((long)a + 16L));
 	}
 
 	internal static char* WStringAllocAllocate(gt* a, uint _Count)
 	{
-		return WAllocatorAllocate((gq*)a, _Count);
+		return WAllocatorAllocate((WCharAllocator*)a, _Count);
 	}
 
 	internal static uint WStringAllocMaxSize(gt* a)
 	{
-		return WAllocatorTraitsMaxSize((gq*)a);
+		return WAllocatorTraitsMaxSize((WCharAllocator*)a);
 	}
 
-	internal static char* WAllocatorAllocate(gq* a, uint _Count)
+	internal static char* WAllocatorAllocate(WCharAllocator* a, uint _Count)
 	{
 		return AllocateChars(_Count, null);
 	}
 
-	internal static uint WAllocatorTraitsMaxSize(gq* _Al)
+	internal static uint WAllocatorTraitsMaxSize(WCharAllocator* _Al)
 	{
 		return WAllocatorMaxSize(_Al);
 	}
 
-	internal static uint WAllocatorMaxSize(gq* a)
+	internal static uint WAllocatorMaxSize(WCharAllocator* a)
 	{
 		return 2147483647U;
 	}
@@ -3839,7 +3839,7 @@ internal unsafe partial class Module1
 
 	internal static void WStringAllocDestroy(gt* a, char** _Ptr)
 	{
-		WAllocatorTraitsDestroy((gq*)a, _Ptr);
+		WAllocatorTraitsDestroy((WCharAllocator*)a, _Ptr);
 	}
 
 	internal static char* WPointerOf(char* _Val)
@@ -3894,7 +3894,7 @@ internal unsafe partial class Module1
 
 	internal static void WStringAllocConstruct(gt* a, char** _Ptr, char** _V0)
 	{
-		WAllocatorTraitsConstruct((gq*)a, _Ptr, ForwardCharPtr(_V0));
+		WAllocatorTraitsConstruct((WCharAllocator*)a, _Ptr, ForwardCharPtr(_V0));
 	}
 
 	internal static char* AllocateChars(uint _Count, char* __unnamed001)
@@ -3911,7 +3911,7 @@ internal unsafe partial class Module1
 		return (char*)result;
 	}
 
-	internal static void WAllocatorTraitsDestroy(gq* _Al, char** _Ptr)
+	internal static void WAllocatorTraitsDestroy(WCharAllocator* _Al, char** _Ptr)
 	{
 		WAllocatorDestroy(_Al, _Ptr);
 	}
@@ -3921,12 +3921,12 @@ internal unsafe partial class Module1
 		return _Arg;
 	}
 
-	internal static void WAllocatorTraitsConstruct(gq* _Al, char** _Ptr, char** _V0)
+	internal static void WAllocatorTraitsConstruct(WCharAllocator* _Al, char** _Ptr, char** _V0)
 	{
 		WAllocatorConstruct(_Al, _Ptr, ForwardCharPtr(_V0));
 	}
 
-	internal static void WAllocatorDestroy(gq* a, char** _Ptr)
+	internal static void WAllocatorDestroy(WCharAllocator* a, char** _Ptr)
 	{
 	}
 
@@ -4463,7 +4463,7 @@ internal unsafe partial class Module1
 
 	[SecuritySafeCritical]
 	[DebuggerStepThrough]
-	internal static o* StringRootCtor(o* a)
+	internal static StringRoot* StringRootCtor(StringRoot* a)
 	{
 		IntPtr intPtr = (IntPtr)GCHandle.Alloc(null);
 		*(int*)a = (int)intPtr;
@@ -4472,7 +4472,7 @@ internal unsafe partial class Module1
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal static void StringRootDtor(o* a)
+	internal static void StringRootDtor(StringRoot* a)
 	{
 		IntPtr value = new IntPtr(*(int*)a);
 		GCHandle gchandle = (GCHandle)value;
@@ -4482,7 +4482,7 @@ internal unsafe partial class Module1
 
 	[DebuggerStepThrough]
 	[SecuritySafeCritical]
-	internal static p* SerialPortRootCtor(p* a)
+	internal static SerialPortRoot* SerialPortRootCtor(SerialPortRoot* a)
 	{
 		IntPtr intPtr = (IntPtr)GCHandle.Alloc(null);
 		*(int*)a = (int)intPtr;
@@ -4491,7 +4491,7 @@ internal unsafe partial class Module1
 
 	[DebuggerStepThrough]
 	[SecurityCritical]
-	internal static void SerialPortRootDtor(p* a)
+	internal static void SerialPortRootDtor(SerialPortRoot* a)
 	{
 		IntPtr value = new IntPtr(*(int*)a);
 		GCHandle gchandle = (GCHandle)value;
