@@ -538,8 +538,7 @@ internal unsafe partial class Module1
 
 	internal static void SendCamCommand(Tellevio.Vision7Grabber.CamControl* a, Tellevio.Vision7Grabber.eCamCommand command, int value)
 	{
-		List<byte> list = null;
-		list = new List<byte>();
+		List<byte> list = new List<byte>();
 		switch (command)
 		{
 		case Tellevio.Vision7Grabber.eCamCommand.CC_Zoom_In:
@@ -2931,7 +2930,7 @@ internal unsafe partial class Module1
 	internal static int PreviewCamCommand(CPreview* a, uint Camtype, uint command, int value)
 	{
 		int num = 0;
-		Tellevio.Vision7Grabber.eCamCommand eCamCommand = (Tellevio.Vision7Grabber.eCamCommand)((int)command);
+		Tellevio.Vision7Grabber.eCamCommand eCamCommand = (Tellevio.Vision7Grabber.eCamCommand)command;
 		uint num2 = Camtype;
 		if (num2 > 0U)
 		{
@@ -4102,8 +4101,7 @@ internal unsafe partial class Module1
 				Device_2 = null;
 			}
 			VideoControlCreateDrawDevice(a, Device_Subtype_1, Device_Subtype_2);
-			int num = 0;
-			num = VideoControlStartFirst(a, Device_1, Device_Subtype_1, FrameRateMax);
+			int num = VideoControlStartFirst(a, Device_1, Device_Subtype_1, FrameRateMax);
 			if (num >= 0)
 			{
 				*(int*)((long)a + 20L) = (int)Device_1.type;
