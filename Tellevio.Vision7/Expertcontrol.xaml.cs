@@ -165,20 +165,20 @@ namespace Tellevio.Vision7
                     case eValueType.VT_Kontrast_Farbe:
                     case eValueType.VT_Belichtungszeit:
                     case eValueType.VT_Schaerfe:
-                        this.TB_Top_Value.Text = Value.ToString();
+                        this.TB_Top_Value.Text = Value;
                         break;
                     case eValueType.VT_Kontrast:
                     case eValueType.VT_Schwelle:
                     case eValueType.VT_Breite:
                     case eValueType.VT_Farbsaettigung:
                     case eValueType.VT_Farbverstaerkung:
-                        this.TB_Bottom_Value.Text = Value.ToString();
+                        this.TB_Bottom_Value.Text = Value;
                         break;
                     case eValueType.VT_Groesse:
-                        this.TB_EO_Value.Text = Value.ToString();
+                        this.TB_EO_Value.Text = Value;
                         break;
                     case eValueType.VT_Transparenz:
-                        this.TB_EO_Transparenz_Value.Text = Value.ToString();
+                        this.TB_EO_Transparenz_Value.Text = Value;
                         break;
 
                 }

@@ -57,7 +57,7 @@ namespace Tellevio.Vision7
             switch (HKID)
             {
                 case 0:
-                    return (dict["Hotkey_ID0"]).ToString();
+                    return dict["Hotkey_ID0"].ToString();
                 case 1:
                     return dict["Hotkey_ID1"].ToString();
                 case 2:

@@ -369,7 +369,6 @@ namespace Tellevio.Vision7
                                     if (name != "")
                                     {
                                         Version version;
-                                        version = null;
                                         if (Version.TryParse(name, out version))
                                             if (version > Highestversion)
                                                 Highestversion = version;
@@ -379,7 +378,6 @@ namespace Tellevio.Vision7
                                 if (name != "")
                                 {
                                     Version version;
-                                    version = null;
                                     if (Version.TryParse(name, out version))
                                         if (version > Highestversion)
                                             Highestversion = version;
