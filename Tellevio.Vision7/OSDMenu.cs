@@ -1518,14 +1518,14 @@ namespace Tellevio.Vision7
                     }
                     break;
                 case e_Menupos.Saettigung:
-                    if (Saettigung > 0)
+                    if (Saettigung > Saettigung_min)
                     {
                         Saettigung -= 1;
                         Grabber.SendCamCommand(Tellevio.Vision7Grabber.eCamCommand.Saettigung, Saettigung);
                     }
                     break;
                 case e_Menupos.Farbverstaerkung:
-                    if (Farbverstaerkung > 0)
+                    if (Farbverstaerkung > Farbverstaerkung_min)
                     {
                         Farbverstaerkung -= 1;
                         Grabber.SendCamCommand(Tellevio.Vision7Grabber.eCamCommand.Farbverstaerkung, Farbverstaerkung);
@@ -1538,7 +1538,7 @@ namespace Tellevio.Vision7
                 case e_Menupos.Schwelle:
                     if ((p_DeviceID > 1 && Grabber.is2PreviewSystem()) || Grabber.isMKIOnly())
                     {
-                        if (Cam2_Schwelle > 0)
+                        if (Cam2_Schwelle > Schwelle_min)
                         {
                             Cam2_Schwelle = ConvertSliderToSchwelle(ConvertSchwelleToSlider(Cam2_Schwelle) - 1);
                         }
@@ -1546,7 +1546,7 @@ namespace Tellevio.Vision7
                     }
                     else
                     {
-                        if (Schwelle > 0)
+                        if (Schwelle > Schwelle_min)
                         {
                             Schwelle = ConvertSliderToSchwelle(ConvertSchwelleToSlider(Schwelle) - 1);
                         }
@@ -1556,7 +1556,7 @@ namespace Tellevio.Vision7
                 case e_Menupos.Steilheit:
                     if ((p_DeviceID > 1 && Grabber.is2PreviewSystem()) || Grabber.isMKIOnly())
                     {
-                        if (Cam2_Steilheit > 0)
+                        if (Cam2_Steilheit > Steilheit_min)
                         {
                             Cam2_Steilheit -= 1;
                         }
@@ -1564,7 +1564,7 @@ namespace Tellevio.Vision7
                     }
                     else
                     {
-                        if (Steilheit > 0)
+                        if (Steilheit > Steilheit_min)
                         {
                             Steilheit -= 1;
                         }
@@ -1574,7 +1574,7 @@ namespace Tellevio.Vision7
                 case e_Menupos.Belichtungszeit:
                     if ((p_DeviceID > 1 && Grabber.is2PreviewSystem()) || Grabber.isMKIOnly())
                     {
-                        if (Cam2_Belichtungszeit > 0)
+                        if (Cam2_Belichtungszeit > Belichtungszeit_min)
                         {
                             Cam2_Belichtungszeit -= 1;
                         }
@@ -1591,7 +1591,7 @@ namespace Tellevio.Vision7
                     }
                     else
                     {
-                        if (Belichtungszeit > 0)
+                        if (Belichtungszeit > Belichtungszeit_min)
                         {
 
                             Belichtungszeit -= 1;
@@ -1607,7 +1607,7 @@ namespace Tellevio.Vision7
                     }
                     break;
                 case e_Menupos.Schaerfe:
-                    if (Schaerfe > 0)
+                    if (Schaerfe > Schaerfe_min)
                     {
                         Schaerfe -= 1;
                         Grabber.SendCamCommand(Tellevio.Vision7Grabber.eCamCommand.Aufloesung, Schaerfe);
@@ -4295,7 +4295,7 @@ namespace Tellevio.Vision7
                                 }
                                 else
                                 {
-                                    Cam2_Schwelle = 0;
+                                    Cam2_Schwelle = Schwelle_min;
                                 }
                             }
                         }
@@ -4319,7 +4319,7 @@ namespace Tellevio.Vision7
                                 }
                                 else
                                 {
-                                    Schwelle = 0;
+                                    Schwelle = Schwelle_min;
                                 }
                             }
                         }
@@ -4330,7 +4330,7 @@ namespace Tellevio.Vision7
                 case ExpertControl.eValueType.VT_Breite:
                     if ((p_DeviceID > 1 && Grabber.is2PreviewSystem()) || Grabber.isMKIOnly())
                     {
-                        if ((Cam2_Steilheit + change < Steilheit_max) && (Cam2_Steilheit + change > 0))
+                        if ((Cam2_Steilheit + change < Steilheit_max) && (Cam2_Steilheit + change > Steilheit_min))
                         {
                             Cam2_Steilheit = Convert.ToByte(Cam2_Steilheit + change);
                         }
@@ -4344,7 +4344,7 @@ namespace Tellevio.Vision7
                                 }
                                 else
                                 {
-                                    Cam2_Steilheit = 0;
+                                    Cam2_Steilheit = Steilheit_min;
                                 }
                             }
                         }
@@ -4353,7 +4353,7 @@ namespace Tellevio.Vision7
                     }
                     else
                     {
-                        if ((Steilheit + change < Steilheit_max) && (Steilheit + change > 0))
+                        if ((Steilheit + change < Steilheit_max) && (Steilheit + change > Steilheit_min))
                         {
                             Steilheit = Convert.ToByte(Steilheit + change);
                         }
@@ -4367,7 +4367,7 @@ namespace Tellevio.Vision7
                                 }
                                 else
                                 {
-                                    Steilheit = 0;
+                                    Steilheit = Steilheit_min;
                                 }
                             }
                         }
@@ -4379,7 +4379,7 @@ namespace Tellevio.Vision7
                     Belichtungszeit_Wert = 0;
                     if ((p_DeviceID > 1 && Grabber.is2PreviewSystem()) || Grabber.isMKIOnly())
                     {
-                        if ((Cam2_Belichtungszeit + change < Belichtungszeit_max) && (Cam2_Belichtungszeit + change > 0))
+                        if ((Cam2_Belichtungszeit + change < Belichtungszeit_max) && (Cam2_Belichtungszeit + change > Belichtungszeit_min))
                         {
                             Belichtungszeit_Wert = Convert.ToByte(Cam2_Belichtungszeit + change);
                         }
@@ -4393,7 +4393,7 @@ namespace Tellevio.Vision7
                                 }
                                 else
                                 {
-                                    Belichtungszeit_Wert = 0;
+                                    Belichtungszeit_Wert = Belichtungszeit_min;
                                 }
                             }
                         }
@@ -4409,7 +4409,7 @@ namespace Tellevio.Vision7
                     }
                     else
                     {
-                        if ((Belichtungszeit + change < Belichtungszeit_max) && (Belichtungszeit + change > 0))
+                        if ((Belichtungszeit + change < Belichtungszeit_max) && (Belichtungszeit + change > Belichtungszeit_min))
                         {
                             Belichtungszeit_Wert = Convert.ToByte(Belichtungszeit + change);
                         }
@@ -4423,7 +4423,7 @@ namespace Tellevio.Vision7
                                 }
                                 else
                                 {
-                                    Belichtungszeit_Wert = 0;
+                                    Belichtungszeit_Wert = Belichtungszeit_min;
                                 }
                             }
                         }
@@ -4439,7 +4439,7 @@ namespace Tellevio.Vision7
                     }
                     break;
                 case ExpertControl.eValueType.VT_Schaerfe:
-                    if ((Schaerfe + change < Schaerfe_max) && (Schaerfe + change > 0))
+                    if ((Schaerfe + change < Schaerfe_max) && (Schaerfe + change > Schaerfe_min))
                     {
                         Schaerfe = Convert.ToByte(Schaerfe + change);
                     }
@@ -4453,7 +4453,7 @@ namespace Tellevio.Vision7
                             }
                             else
                             {
-                                Schaerfe = 0;
+                                Schaerfe = Schaerfe_min;
                             }
                         }
                     }
@@ -4461,7 +4461,7 @@ namespace Tellevio.Vision7
                     return_val = Schaerfe.ToString();
                     break;
                 case ExpertControl.eValueType.VT_Farbsaettigung:
-                    if ((Saettigung + change < Saettigung_max) && (Saettigung + change > 0))
+                    if ((Saettigung + change < Saettigung_max) && (Saettigung + change > Saettigung_min))
                     {
                         Saettigung = Convert.ToByte(Saettigung + change);
                     }
@@ -4475,7 +4475,7 @@ namespace Tellevio.Vision7
                             }
                             else
                             {
-                                Saettigung = 0;
+                                Saettigung = Saettigung_min;
                             }
                         }
                     }
@@ -4483,7 +4483,7 @@ namespace Tellevio.Vision7
                     return_val = Saettigung.ToString();
                     break;
                 case ExpertControl.eValueType.VT_Farbverstaerkung:
-                    if ((Farbverstaerkung + change < Farbverstaerkung_max) && (Farbverstaerkung + change > 0))
+                    if ((Farbverstaerkung + change < Farbverstaerkung_max) && (Farbverstaerkung + change > Farbverstaerkung_min))
                     {
                         Farbverstaerkung = Convert.ToByte(Farbverstaerkung + change);
                     }
@@ -4497,7 +4497,7 @@ namespace Tellevio.Vision7
                             }
                             else
                             {
-                                Farbverstaerkung = 0;
+                                Farbverstaerkung = Farbverstaerkung_min;
                             }
                         }
                     }
