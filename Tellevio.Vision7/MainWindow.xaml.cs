@@ -102,7 +102,7 @@ namespace Tellevio.Vision7
         private void BackgroundGrid_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             if (LogAllInput)
-                LisViewAdd("BackgroundGrid_MouseLeftButtonDown");
+                WriteLogLine("BackgroundGrid_MouseLeftButtonDown");
             if (MyMenu.KameraTeilung == eKameraTeilung.PiP)
             {//Rechtsklick ersetzen
                 Point pPoint = e.GetPosition(BackgroundGrid);
@@ -201,8 +201,8 @@ namespace Tellevio.Vision7
         {
             OperatingSystem os = Environment.OSVersion;
 
-            LisViewAdd("Betreibssystem:");
-            LisViewAdd(os.ToString());
+            WriteLogLine("Betreibssystem:");
+            WriteLogLine(os.ToString());
 
             if (os.Platform == PlatformID.Win32NT)
             {
@@ -233,7 +233,7 @@ namespace Tellevio.Vision7
                         return true;
                 }
             }
-            LisViewAdd("Die Betriebsversion wird nicht ünterstützt!");
+            WriteLogLine("Die Betriebsversion wird nicht ünterstützt!");
             return false;
         }
 
@@ -244,10 +244,10 @@ namespace Tellevio.Vision7
 
             if (!Werkstattversion)
             {
-                LisViewAdd("CheckVideoInput for CCU IV...");
+                WriteLogLine("CheckVideoInput for CCU IV...");
                 Boolean change = false;
 
-                LisViewAdd("Audio-,Video- & Gamecontroller");
+                WriteLogLine("Audio-,Video- & Gamecontroller");
                 RegistryKey DeviceClass;
                 try
                 {
@@ -272,18 +272,18 @@ namespace Tellevio.Vision7
                         }
                         catch (SystemException ex)
                         {
-                            LisViewAdd("Failed Regcheck Audio-,Video- & Gamecontroller");
-                            LisViewAdd(ex.ToString());
+                            WriteLogLine("Failed Regcheck Audio-,Video- & Gamecontroller");
+                            WriteLogLine(ex.ToString());
                         }
                     }
                 }
                 catch (SystemException ex)
                 {
-                    LisViewAdd("Failed Regcheck Audio-,Video- & Gamecontroller");
-                    LisViewAdd(ex.ToString());
+                    WriteLogLine("Failed Regcheck Audio-,Video- & Gamecontroller");
+                    WriteLogLine(ex.ToString());
                 }
 
-                LisViewAdd("Bildverarbeitungsgeräte");
+                WriteLogLine("Bildverarbeitungsgeräte");
                 try
                 {
                     DeviceClass = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SYSTEM\\CurrentControlSet\\Control\\Class\\{6BDD1FC6-810F-11D0-BEC7-08002BE2092F}");
@@ -307,27 +307,27 @@ namespace Tellevio.Vision7
                         }
                         catch (SystemException ex)
                         {
-                            LisViewAdd("Failed Regcheck Bildverarbeitungsgeräte");
-                            LisViewAdd(ex.ToString());
+                            WriteLogLine("Failed Regcheck Bildverarbeitungsgeräte");
+                            WriteLogLine(ex.ToString());
                         }
                     }
                 }
                 catch (SystemException ex)
                 {
-                    LisViewAdd("Failed Regcheck Bildverarbeitungsgeräte");
-                    LisViewAdd(ex.ToString());
+                    WriteLogLine("Failed Regcheck Bildverarbeitungsgeräte");
+                    WriteLogLine(ex.ToString());
                 }
 
-                LisViewAdd("CheckVideoInput for CCU IV done.");
+                WriteLogLine("CheckVideoInput for CCU IV done.");
                 if (change)
                 {
-                    LisViewAdd("to SetVideoInput for CCU IV administrator permissions needed!");
+                    WriteLogLine("to SetVideoInput for CCU IV administrator permissions needed!");
                     MessageBox.Show(this.Resources["Main_Note_Adminrights"].ToString(), "Vision7", MessageBoxButton.OK, MessageBoxImage.Hand);
                     Close();
                     ProcessStartInfo procStartInfo = new ProcessStartInfo();
                     procStartInfo.Verb = "runas";
                     procStartInfo.FileName = @"SetVideoInput.exe";
-                    LisViewAdd("start SetVideoInput.exe");
+                    WriteLogLine("start SetVideoInput.exe");
                     Process.Start(procStartInfo);
                     return false;
                 }
@@ -363,7 +363,7 @@ namespace Tellevio.Vision7
                                     sp = subKey.GetValue("SP", "").ToString();
                                 install = subKey.GetValue("Install", "").ToString();
                                 if (install == "")
-                                    LisViewAdd(versionKeyName + "  " + name);
+                                    WriteLogLine(versionKeyName + "  " + name);
                                 else
                                 {
                                     if (name != "")
@@ -389,10 +389,10 @@ namespace Tellevio.Vision7
             }
             catch (SystemException ex)
             {
-                LisViewAdd("CheckdotNetVersion failed!");
-                LisViewAdd(ex.ToString());
+                WriteLogLine("CheckdotNetVersion failed!");
+                WriteLogLine(ex.ToString());
             }
-            LisViewAdd(".net Version: " + Highestversion.ToString(2));
+            WriteLogLine(".net Version: " + Highestversion.ToString(2));
             if (Highestversion < targateVersion)
                 return false;
             return true;
@@ -400,7 +400,7 @@ namespace Tellevio.Vision7
 
         private void CheckDevices(Boolean all)
         {
-            LisViewAdd("CheckDevices start...");
+            WriteLogLine("CheckDevices start...");
             List<sDevice> sDevices = Grabber.getDeviceList();
             try
             {
@@ -494,8 +494,8 @@ namespace Tellevio.Vision7
                     }
                     catch (SystemException ex)
                     {
-                        LisViewAdd("Check usb device failed");
-                        LisViewAdd(ex.ToString());
+                        WriteLogLine("Check usb device failed");
+                        WriteLogLine(ex.ToString());
                     }
                 }
                 searcher.Dispose();
@@ -550,7 +550,7 @@ namespace Tellevio.Vision7
                                 if (found)
                                     Device2.Add(d);
                             }
-                            LisViewAdd(HD.ToString());
+                            WriteLogLine(HD.ToString());
                         }
                         else
                             if ((HD.Vid == 0x403) && (HD.Pid == 0x6001))
@@ -578,10 +578,10 @@ namespace Tellevio.Vision7
             }
             catch (SystemException ex)
             {
-                LisViewAdd("Check usb viedo failed");
-                LisViewAdd(ex.ToString());
+                WriteLogLine("Check usb viedo failed");
+                WriteLogLine(ex.ToString());
             }
-            LisViewAdd("CheckDevices done");
+            WriteLogLine("CheckDevices done");
         }
         #endregion
         #region Various Funktionen
@@ -589,7 +589,7 @@ namespace Tellevio.Vision7
         private void BT_AutoFocus_Click(object sender, RoutedEventArgs e)
         {
             if (LogAllInput)
-                LisViewAdd("BT_AutoFocus_Click");
+                WriteLogLine("BT_AutoFocus_Click");
             if (Opacity_Null)
                 Opacity_Null = false;
             else
@@ -625,7 +625,7 @@ namespace Tellevio.Vision7
         private void BT_AutoFocus_MouseRightButtonDown(object sender, MouseButtonEventArgs e)
         {
             if (LogAllInput)
-                LisViewAdd("BT_AutoFocus_MouseRightButtonDown");
+                WriteLogLine("BT_AutoFocus_MouseRightButtonDown");
             if (Opacity_Null)
                 Opacity_Null = false;
             else
@@ -728,7 +728,7 @@ namespace Tellevio.Vision7
         private void BT_Rotate_Click(object sender, RoutedEventArgs e)
         {
             if (LogAllInput)
-                LisViewAdd("BT_Rotate_Click");
+                WriteLogLine("BT_Rotate_Click");
             if (Opacity_Null)
                 Opacity_Null = false;
             else
@@ -762,7 +762,7 @@ namespace Tellevio.Vision7
         private void BT_Rotate_MouseRightButtonDown(object sender, MouseButtonEventArgs e)
         {
             if (LogAllInput)
-                LisViewAdd("BT_Rotate_MouseRightButtonDown");
+                WriteLogLine("BT_Rotate_MouseRightButtonDown");
             if (Opacity_Null)
             {
                 Opacity_Null = false;
@@ -810,7 +810,7 @@ namespace Tellevio.Vision7
         private void BT_Plus_MouseDown(object sender, MouseButtonEventArgs e)
         {
             if (LogAllInput)
-                LisViewAdd("BT_Plus_MouseDown");
+                WriteLogLine("BT_Plus_MouseDown");
             if (!Touched && !Stylus_Down)
             {
                 Clicked = true;
@@ -824,7 +824,7 @@ namespace Tellevio.Vision7
         private void BT_Plus_TouchDown(object sender, TouchEventArgs e)
         {
             if (LogAllInput)
-                LisViewAdd("BT_Plus_TouchDown");
+                WriteLogLine("BT_Plus_TouchDown");
             if (!Clicked && !Stylus_Down)
             {
                 Touched = true;
@@ -838,7 +838,7 @@ namespace Tellevio.Vision7
         private void BT_Plus_StylusDown(object sender, StylusDownEventArgs e)
         {
             if (LogAllInput)
-                LisViewAdd("BT_Plus_StylusDown");
+                WriteLogLine("BT_Plus_StylusDown");
             if (!Touched && !Clicked)
             {
                 Stylus_Down = true;
@@ -888,7 +888,7 @@ namespace Tellevio.Vision7
         private void BT_Minus_MouseDown(object sender, MouseButtonEventArgs e)
         {
             if (LogAllInput)
-                LisViewAdd("BT_Minus_MouseDown");
+                WriteLogLine("BT_Minus_MouseDown");
             if (!Touched && !Stylus_Down)
             {
                 Clicked = true;
@@ -902,7 +902,7 @@ namespace Tellevio.Vision7
         private void BT_Minus_TouchDown(object sender, TouchEventArgs e)
         {
             if (LogAllInput)
-                LisViewAdd("BT_Minus_TouchDown");
+                WriteLogLine("BT_Minus_TouchDown");
             if (!Clicked && !Stylus_Down)
             {
                 Touched = true;
@@ -916,7 +916,7 @@ namespace Tellevio.Vision7
         private void BT_Minus_StylusDown(object sender, StylusDownEventArgs e)
         {
             if (LogAllInput)
-                LisViewAdd("BT_Minus_StylusDown");
+                WriteLogLine("BT_Minus_StylusDown");
             if (!Touched && !Clicked)
             {
                 Stylus_Down = true;
@@ -966,7 +966,7 @@ namespace Tellevio.Vision7
         private void BT_Minus_Plus_MouseUp(object sender, MouseButtonEventArgs e)
         {
             if (LogAllInput)
-                LisViewAdd("BT_Minus_Plus_MouseUp");
+                WriteLogLine("BT_Minus_Plus_MouseUp");
             if (!Touched && !Stylus_Down)
                 Plus_Minus_Up();
             if (MyMenu.TabletModus)
@@ -977,7 +977,7 @@ namespace Tellevio.Vision7
         private void BT_Plus_Minus_TouchUp(object sender, TouchEventArgs e)
         {
             if (LogAllInput)
-                LisViewAdd("BT_Plus_Minus_TouchUp");
+                WriteLogLine("BT_Plus_Minus_TouchUp");
             if (!Clicked && !Stylus_Down)
                 Plus_Minus_Up();
             if (MyMenu.TabletModus)
@@ -988,7 +988,7 @@ namespace Tellevio.Vision7
         private void BT_Plus_Minus_StylusUp(object sender, StylusEventArgs e)
         {
             if (LogAllInput)
-                LisViewAdd("BT_Plus_Minus_StylusUp");
+                WriteLogLine("BT_Plus_Minus_StylusUp");
             if (!Clicked && !Touched)
                 Plus_Minus_Up();
             if (MyMenu.TabletModus)
@@ -1092,7 +1092,7 @@ namespace Tellevio.Vision7
         private void BT_Camera_Click(object sender, RoutedEventArgs e)
         {
             if (LogAllInput)
-                LisViewAdd("BT_Camera_Click");
+                WriteLogLine("BT_Camera_Click");
             if (Opacity_Null)
                 Opacity_Null = false;
             else
@@ -1131,7 +1131,7 @@ namespace Tellevio.Vision7
         private void BT_Camera_MouseRightButtonDown(object sender, MouseButtonEventArgs e)
         {
             if (LogAllInput)
-                LisViewAdd("BT_Camera_MouseRightButtonDown");
+                WriteLogLine("BT_Camera_MouseRightButtonDown");
             if (Opacity_Null)
                 Opacity_Null = false;
             else
@@ -1182,7 +1182,7 @@ namespace Tellevio.Vision7
         private void BT_Menu_Click(object sender, RoutedEventArgs e)
         {
             if (LogAllInput)
-                LisViewAdd("BT_Menu_Click");
+                WriteLogLine("BT_Menu_Click");
             if (Opacity_Null)
                 Opacity_Null = false;
             else
@@ -1204,7 +1204,7 @@ namespace Tellevio.Vision7
         private void BT_Menu_MouseRightButtonDown(object sender, MouseButtonEventArgs e)
         {
             if (LogAllInput)
-                LisViewAdd("BT_Menu_Click");
+                WriteLogLine("BT_Menu_Click");
             if (Opacity_Null)
                 Opacity_Null = false;
             else
@@ -1415,7 +1415,7 @@ namespace Tellevio.Vision7
                 }
                 catch (Exception ex)
                 {
-                    LisViewAdd(ex.ToString());
+                    WriteLogLine(ex.ToString());
                 }
             }
         }
@@ -1455,7 +1455,7 @@ namespace Tellevio.Vision7
             }
             catch (SystemException ex)
             {
-                LisViewAdd(ex.ToString());
+                WriteLogLine(ex.ToString());
             }
             finally
             {
@@ -1478,7 +1478,7 @@ namespace Tellevio.Vision7
                 }
                 catch (SystemException ex)
                 {
-                    LisViewAdd(ex.ToString());
+                    WriteLogLine(ex.ToString());
                 }
             }
         }
@@ -1601,18 +1601,18 @@ namespace Tellevio.Vision7
 
         private void SystemEvents_PowerModeChanged(object sender, Microsoft.Win32.PowerModeChangedEventArgs e)
         {
-            LisViewAdd("PowerModeChanged");
+            WriteLogLine("PowerModeChanged");
             if (e.Mode == Microsoft.Win32.PowerModes.Suspend)
             {
                 // System is going to Standby:
-                LisViewAdd("System is going to Standby so Shuttdown Vison7");
+                WriteLogLine("System is going to Standby so Shuttdown Vison7");
                 Close();
 
             }
             switch (System.Windows.Forms.SystemInformation.PowerStatus.BatteryChargeStatus)
             {
                 case System.Windows.Forms.BatteryChargeStatus.Low:
-                    LisViewAdd("BatteryChargeStatus.Low");
+                    WriteLogLine("BatteryChargeStatus.Low");
                     BatteryCharge_Timer.Stop();
                     BatteryCharge_Timer.Start();
                     break;
@@ -1620,29 +1620,29 @@ namespace Tellevio.Vision7
             if (System.Windows.Forms.SystemInformation.PowerStatus.PowerLineStatus ==
                                  System.Windows.Forms.PowerLineStatus.Online)
             {
-                LisViewAdd("Netzteil eingesteckt");
+                WriteLogLine("Netzteil eingesteckt");
                 BatteryCharge_Timer.Stop();
             }
         }
 
         private void BatteryCharge_Tick(object sender, EventArgs e)
         {
-            LisViewAdd("BatteryCharge_Tick");
+            WriteLogLine("BatteryCharge_Tick");
             if (System.Windows.Forms.SystemInformation.PowerStatus.PowerLineStatus ==
                 System.Windows.Forms.PowerLineStatus.Offline)
             {
                 int BatteryPercent = (int)(System.Windows.Forms.SystemInformation.PowerStatus.BatteryLifePercent * 100);
-                LisViewAdd(BatteryPercent.ToString("BatteryLifePercent: ##0 '%'"));
+                WriteLogLine(BatteryPercent.ToString("BatteryLifePercent: ##0 '%'"));
                 if (BatteryPercent <= 7)
                 {
-                    LisViewAdd("BatteryLifePercent < 7% Vision 7 will Close now");
+                    WriteLogLine("BatteryLifePercent < 7% Vision 7 will Close now");
                     Close();
                     MessageBox.Show(this.Resources["Main_Note_Batterycritical"].ToString(), "Vision7", MessageBoxButton.OK, MessageBoxImage.Hand);
                 }
             }
             else
             {
-                LisViewAdd("Netzteil eingesteckt");
+                WriteLogLine("Netzteil eingesteckt");
                 BatteryCharge_Timer.Stop();
             }
         }
@@ -1785,14 +1785,14 @@ namespace Tellevio.Vision7
                 {
                     case e_Splitscreen_Position.Ss_Top:
                         Grabber.setOverlayPosition(0, 0, Convert.ToInt32(screenheight / 2), Convert.ToInt32(screenwidht), 1);
-                        LisViewAdd("SS_Top Top:0 Left:0 Height:" + Convert.ToInt32(screenheight / 2).ToString() + " Width:" + Convert.ToInt32(screenwidht).ToString());
+                        WriteLogLine("SS_Top Top:0 Left:0 Height:" + Convert.ToInt32(screenheight / 2).ToString() + " Width:" + Convert.ToInt32(screenwidht).ToString());
                         ChangeWindowForZoomText(true);
                         Grabber.setOverlaySize(Convert.ToInt32(screenwidht), Convert.ToInt32(screenheight / 2));
                         break;
 
                     case e_Splitscreen_Position.Ss_Bottom:
                         Grabber.setOverlayPosition(0, Convert.ToInt32(screenheight / 2), Convert.ToInt32(screenheight), Convert.ToInt32(screenwidht), 1);
-                        LisViewAdd("SS_Top Left:0 Top:" + Convert.ToInt32(screenheight / 2).ToString() + "Height:" + Convert.ToInt32(screenheight / 2).ToString() + " Width:" + Convert.ToInt32(screenwidht).ToString());
+                        WriteLogLine("SS_Top Left:0 Top:" + Convert.ToInt32(screenheight / 2).ToString() + "Height:" + Convert.ToInt32(screenheight / 2).ToString() + " Width:" + Convert.ToInt32(screenwidht).ToString());
                         ChangeWindowForZoomText(true);
                         Grabber.setOverlaySize(Convert.ToInt32(screenwidht), Convert.ToInt32(screenheight / 2));
                         break;
@@ -2218,7 +2218,7 @@ namespace Tellevio.Vision7
         {
             if (!CheckdotNetVersion(new Version(4, 5)))//4,5.x
             {
-                LisViewAdd(".net 4.5 must be installed to run this Software");
+                WriteLogLine(".net 4.5 must be installed to run this Software");
                 Close();
                 MessageBoxResult result = MessageBox.Show(this.Resources["Main_Note_Nodotnet45_l1"].ToString() + System.Environment.NewLine + this.Resources["Main_Note_Nodotnet45_l2"].ToString(), "Vision7", MessageBoxButton.YesNo, MessageBoxImage.Hand);
                 if (result == MessageBoxResult.Yes)
@@ -2226,7 +2226,7 @@ namespace Tellevio.Vision7
                     ProcessStartInfo procStartInfo = new ProcessStartInfo();
                     procStartInfo.Verb = "runas";
                     procStartInfo.FileName = @"Driver\dotNetFx45_Full_x86_x64.exe";
-                    LisViewAdd("start dotNetFx45_Full_x86_x64.exe");
+                    WriteLogLine("start dotNetFx45_Full_x86_x64.exe");
                     Process.Start(procStartInfo);
                 }
                 return;
@@ -2254,7 +2254,7 @@ namespace Tellevio.Vision7
 
             if (!Grabber.CheckLicence())
             {
-                LisViewAdd("Graber Licence failed");
+                WriteLogLine("Graber Licence failed");
                 Close();
                 MessageBox.Show(this.Resources["Main_Note_Grabberlizenz"].ToString(), "Vision7", MessageBoxButton.OK, MessageBoxImage.Hand);
                 return;
@@ -2421,7 +2421,7 @@ namespace Tellevio.Vision7
             p_Handle = Grabber.Start_Capture();
             if (p_Handle != IntPtr.Zero)
             {
-                LisViewAdd("StartCapture succeded");
+                WriteLogLine("StartCapture succeded");
                 try
                 {
                     BeginRenderingScene(p_Handle, false);
@@ -2439,7 +2439,7 @@ namespace Tellevio.Vision7
                     Read_Line.Y2 = ActualHeight - 200;
 
                     int hr = Grabber.CreateOverlay();
-                    LisViewAdd("Create DShow hr=" + hr.ToString());
+                    WriteLogLine("Create DShow hr=" + hr.ToString());
                     Init_Done = true;
                     FPS_Timer.Change(1000, Timeout.Infinite);
                     SaveProfil_Timer.Start();
@@ -2456,13 +2456,13 @@ namespace Tellevio.Vision7
                 }
                 catch (Exception ex)
                 {
-                    LisViewAdd("StartGrabber failed!");
-                    LisViewAdd(ex.ToString());
+                    WriteLogLine("StartGrabber failed!");
+                    WriteLogLine(ex.ToString());
                 }
             }
             else
             {
-                LisViewAdd("StartCapture failed");
+                WriteLogLine("StartCapture failed");
                 Close();
                 MessageBox.Show(this.Resources["Main_Note_Nocam"].ToString(), "Vision7", MessageBoxButton.OK, MessageBoxImage.Hand);
             }
@@ -2494,7 +2494,7 @@ namespace Tellevio.Vision7
                 MyUSBControl.setLEDStatus(eLED.Off);
                 MyUSBControl.KeyPressed -= new KeyPressedEventHandler(MyUSBControl_KeyPressed);
                 MyUSBControl.Dispose();
-                LisViewAdd("Closing Vision7");
+                WriteLogLine("Closing Vision7");
                 SaveProfil_Timer.Stop();
                 DeviceManagement.UnregisterDeviceNotification(deviceNotificationHandle);
                 ControlGrid_Leave_Timer.Stop();
@@ -2502,22 +2502,22 @@ namespace Tellevio.Vision7
                 Size_Change_Timer.Stop();
                 try
                 {
-                    LisViewAdd("Save Profile");
+                    WriteLogLine("Save Profile");
                     SaveProfil(AktProfil);
-                    LisViewAdd("Allow the OS to control the display");
+                    WriteLogLine("Allow the OS to control the display");
                     PowerManagement.SetPowerMngr(false, this.Resources);
                 }
                 catch (Exception ex)
                 {
-                    LisViewAdd(ex.ToString());
+                    WriteLogLine(ex.ToString());
                 }
                 Grabber.Close();
                 Grabber = null;
             }
             catch (System.SystemException ex)
             {
-                LisViewAdd("Error while closing Vision6");
-                LisViewAdd(ex.ToString());
+                WriteLogLine("Error while closing Vision6");
+                WriteLogLine(ex.ToString());
             }
             System.GC.Collect();
             System.GC.WaitForPendingFinalizers();
@@ -2531,7 +2531,7 @@ namespace Tellevio.Vision7
             if (hwndSource != null)
             {
                 Grabber.setHWND(hwndSource.Handle);
-                MyHotkeys = new Hotkeys(hwndSource.Handle, Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "\\Tellevio\\Vision7\\Hotkeys.xml", MyExpertControl.TB_Hotkey, new TellevioLogWriteLine(LisViewAdd), this.Resources);
+                MyHotkeys = new Hotkeys(hwndSource.Handle, Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "\\Tellevio\\Vision7\\Hotkeys.xml", MyExpertControl.TB_Hotkey, new TellevioLogWriteLine(WriteLogLine), this.Resources);
                 DataContext = MyHotkeys;
                 DeviceManagement.DEV_BROADCAST_DEVICEINTERFACE broadcastDeviceInterface = new DeviceManagement.DEV_BROADCAST_DEVICEINTERFACE();
                 IntPtr pDeviceNotificationFilter = IntPtr.Zero;
@@ -2549,12 +2549,12 @@ namespace Tellevio.Vision7
                     deviceNotificationHandle = DeviceManagement.RegisterDeviceNotification(hwndSource.Handle, pDeviceNotificationFilter, DeviceManagement.DEVICE_NOTIFY_WINDOW_HANDLE);
                     ZoomTextMsg = DeviceManagement.RegisterWindowMessage(DeviceManagement.ZTSTATECHANGEMSG);
                     if (ZoomTextMsg == 0)
-                        LisViewAdd("Fail to Register ZoomText message");
+                        WriteLogLine("Fail to Register ZoomText message");
                     hwndSource.AddHook(new HwndSourceHook(hwndSourceHook));
                 }
                 catch (SystemException ex)
                 {
-                    LisViewAdd(ex.ToString());
+                    WriteLogLine(ex.ToString());
                 }
                 finally
                 {
@@ -2636,10 +2636,10 @@ namespace Tellevio.Vision7
 
             Microsoft.VisualBasic.ApplicationServices.ApplicationBase appBase = new Microsoft.VisualBasic.ApplicationServices.ApplicationBase();
             MyExpertControl.L_Version_value.Content = appBase.Info.Version.ToString();
-            LisViewAdd("Vision6 Version " + appBase.Info.Version.ToString());
-            LisViewAdd(DateTime.Now.ToString("d.MMM yyyy HH:mm:ss"));
+            WriteLogLine("Vision6 Version " + appBase.Info.Version.ToString());
+            WriteLogLine(DateTime.Now.ToString("d.MMM yyyy HH:mm:ss"));
             Grabber = new Grabber(createLizence());
-            MyMenu = new OSDMenu(Grabber, this.Resources, OSDLabel, PB_OSDValue, Read_Line, new OSDMenu.del_WindowChange(ApplyProfilChange), new TellevioLogWriteLine(LisViewAdd));
+            MyMenu = new OSDMenu(Grabber, this.Resources, OSDLabel, PB_OSDValue, Read_Line, new OSDMenu.del_WindowChange(ApplyProfilChange), new TellevioLogWriteLine(WriteLogLine));
             MyMenu.ChangeModusEvent += new OSDMenu.OnChangeModusEventHandler(Tellevio_Message_SendPictureMode);
             SetLanguageDictionary(MyMenu.Language);
             MyExpertControl.setMainWindow(this);
@@ -2708,13 +2708,13 @@ namespace Tellevio.Vision7
                 {
                     if (Grabber.CheckDeviceLost(lParam))
                     {
-                        LisViewAdd("MyDeviceRemove();");
+                        WriteLogLine("MyDeviceRemove();");
                         DeviceLost = true;
                         Grabber.Close();
                         Close();
                         MessageBox.Show(this.Resources["Main_Note_Camlost"].ToString(), "Vision7", MessageBoxButton.OK, MessageBoxImage.Hand);
                     }
-                    LisViewAdd("RaiseDeviceRemove();");
+                    WriteLogLine("RaiseDeviceRemove();");
                 }
             }
             if (msg == Hotkeys.WM_HOTKEY)
@@ -2725,7 +2725,7 @@ namespace Tellevio.Vision7
                 {
                     case 1:
                         Grabber.ZoomTextStateChange(true);
-                        LisViewAdd("ZoomText On");
+                        WriteLogLine("ZoomText On");
                         break;
 
                     case 2:
@@ -2736,7 +2736,7 @@ namespace Tellevio.Vision7
                             ShowSplitScreen(e_Splitscreen_Position.Ss_Off);
                             ShowSplitScreen(pos);
                         }
-                        LisViewAdd("ZoomText Off");
+                        WriteLogLine("ZoomText Off");
                         break;
                 }
             }
@@ -2745,7 +2745,7 @@ namespace Tellevio.Vision7
                 switch ((int)lParam)
                 {
                     case 0:
-                        LisViewAdd("DOL_CCTV_SUPERNOVA_STOPPED");
+                        WriteLogLine("DOL_CCTV_SUPERNOVA_STOPPED");
                         Grabber.SuperNovaStateChange(false);
                         if (SplitScreen_Position != e_Splitscreen_Position.Ss_Off)
                         {
@@ -2756,16 +2756,16 @@ namespace Tellevio.Vision7
                         break;
 
                     case 1:
-                        LisViewAdd("DOL_CCTV_SUPERNOVA_STARTED");
+                        WriteLogLine("DOL_CCTV_SUPERNOVA_STARTED");
                         Grabber.SuperNovaStateChange(true);
                         break;
 
                     case 2:
-                        LisViewAdd("DOL_CCTV_OSK_CHANGED");
+                        WriteLogLine("DOL_CCTV_OSK_CHANGED");
                         break;
 
                     case 3:
-                        LisViewAdd("DOL_CCTV_DISPLAY_CHANGED");
+                        WriteLogLine("DOL_CCTV_DISPLAY_CHANGED");
                         break;
                 }
             }
@@ -2895,12 +2895,12 @@ namespace Tellevio.Vision7
             if (p_Handle != IntPtr.Zero)
             {
                 System.Threading.Thread.Sleep(200);
-                LisViewAdd("StartCapture succeded");
+                WriteLogLine("StartCapture succeded");
                 BeginRenderingScene(p_Handle, true);
             }
             else
             {
-                LisViewAdd("OnDisplaySettingsChanged failed");
+                WriteLogLine("OnDisplaySettingsChanged failed");
                 Close();
             }
         }
@@ -2921,7 +2921,7 @@ namespace Tellevio.Vision7
         {
             try
             {
-                LisViewAdd("fps-Timer failed Close Vision7");
+                WriteLogLine("fps-Timer failed Close Vision7");
                 Close();
                 MessageBox.Show(this.Resources["Main_Note_Camlost"].ToString(), "Vision7", MessageBoxButton.OK, MessageBoxImage.Hand);
             }
@@ -3058,7 +3058,7 @@ namespace Tellevio.Vision7
             }
             catch (SystemException ex)
             {
-                LisViewAdd("OnRendering failed: " + ex.Message);
+                WriteLogLine("OnRendering failed: " + ex.Message);
             }
         }
         #endregion
@@ -3158,7 +3158,7 @@ namespace Tellevio.Vision7
 
         private void Tellevio_Message_Callback(String msg)
         {
-            LisViewAdd("TellevioMessage: " + msg);
+            WriteLogLine("TellevioMessage: " + msg);
             if (msg == "on")
             {
                 OfficeHD_on = true;
@@ -3495,7 +3495,7 @@ namespace Tellevio.Vision7
         }
         #endregion
         #region LogHandler
-        private void LisViewAdd(String s)
+        private void WriteLogLine(String s)
         {
             try
             {
