@@ -501,7 +501,6 @@ namespace Tellevio.Vision7
                 searcher.Dispose();
 
                 HardwareDetails[] devicelistArray = devicelist.ToArray();
-                USBClass usb = new USBClass();
                 foreach (HardwareDetails HD in devicelistArray)
                 {
                     foreach (Grabber.sVision7_Supportet_Devices sD in Grabber.Vision7_Supportet_Devices)
